@@ -1,0 +1,56 @@
+using System.Collections;
+using UnityEngine;
+
+public class Gun : MonoBehaviour
+{
+    public GameObject bullet;
+    public GameObject BulletsParent;
+    public GameObject muzzzleFlash;
+    public Transform InstantiatePoint;
+    public GameObject GatlingGunRoller;
+    public AudioClip bulletShootSound;
+    GameObject BulletPrefab;
+    float nextFireTime = 0;
+
+    public static bool isFire;
+    public static bool isFireHelicopter;
+
+    public float fireGunRate = 10f;
+
+
+    void Start()
+    {
+        isFire = false;
+        isFireHelicopter = false;
+    }
+
+    void Update()
+    {
+        if (isFire)
+        {
+            if (Time.time > nextFireTime)
+            {
+                // fireGunRate is seconds between shots, not shots per second: the default 10 gives
+                // one shot every 10 seconds.
+                nextFireTime = Time.time + fireGunRate;
+                Shoot();               
+            }
+        }
+    }
+    public void Shoot()
+    {
+        BulletPrefab = Instantiate(bullet, InstantiatePoint.position, InstantiatePoint.rotation) as GameObject;
+        BulletPrefab.transform.SetParent(BulletsParent.transform);
+        muzzzleFlash.SetActive(true);
+        GetComponent<AudioSource>().PlayOneShot(bulletShootSound);
+        // Each shot starts its own hide timer; with shots under 0.5 s apart an earlier timer hides
+        // the flash early.
+        StartCoroutine(GameObjFalse(muzzzleFlash, 0.5f));
+    }
+
+    IEnumerator GameObjFalse(GameObject obj, float time)
+    {
+        yield return new WaitForSeconds(time);
+        obj.SetActive(false);
+    }
+}
