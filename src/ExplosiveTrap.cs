@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Explodes once the assigned target comes within range: it throws the target, the vehicle and its
+/// Explodes once the active player comes within range: it throws the player, the vehicle and its
 /// own child bodies, blackens them, plays the soldier's death animation, and then destroys itself
 /// after a delay.
 /// </summary>
@@ -30,7 +30,7 @@ public class ExplosiveTrap : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (!target)
+        if (!Target())
         {
             return;
         }
@@ -109,8 +109,8 @@ public class ExplosiveTrap : MonoBehaviour
 
     public void BlastPlayer()
     {
-        // Requires target to be set; this silences the target's own audio.
-        target.GetComponent<AudioSource>().enabled = false;
+        // This silences the target's own audio.
+        Target().GetComponent<AudioSource>().enabled = false;
         var explotion = Instantiate(blast, target.position, target.rotation);
         Destroy(explotion, 2);
     }
@@ -119,7 +119,7 @@ public class ExplosiveTrap : MonoBehaviour
     {
         dead = true;
         GetComponent<BoxCollider>().enabled = false;
-        var explotion = Instantiate(blast, transform.position, target.rotation);
+        var explotion = Instantiate(blast, transform.position, Target().rotation);
 
         foreach (Rigidbody rb in gameObject.GetComponentsInChildren<Rigidbody>())
         {
@@ -155,6 +155,14 @@ public class ExplosiveTrap : MonoBehaviour
         // Invoked by name, so renaming objectiveUpdateCall breaks this silently. It fires at 3 s,
         // before the 4 s destroy.
         Invoke("objectiveUpdateCall", 3f);
+    }
+
+    // The target is the active player, once there is one.
+    Transform Target()
+    {
+        if (!target && GameManager.instance && GameManager.instance.activePlayer)
+            target = GameManager.instance.activePlayer.transform;
+        return target;
     }
 
     void objectiveUpdateCall()

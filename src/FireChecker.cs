@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Marks a helicopter that carries guns.
+public class FireChecker : MonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MapMarker : MonoBehaviour
+{
+    public bool isActive = true;
+}
