@@ -284,7 +284,7 @@ public class GameManager : MonoBehaviour
         }
 
         GALevel = levelNum + 1;
-        GameAnalyticsSDK.GameAnalytics.NewProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Start, "Mission " + GALevel + "Started");
+        GameAnalyticsSDK.GameAnalytics.NewProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Start, "Mission " + GALevel + " Started");
     }
 
     IEnumerator Level3CamOff()
