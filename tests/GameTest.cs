@@ -22,8 +22,12 @@ public abstract class GameTest
         Scenes.Register(Server.Url);
     }
 
+    /// <summary>What the game logged during this test.</summary>
+    protected readonly StringWriter Log = new StringWriter();
+
     protected GameTest()
     {
+        Console.SetOut(Log);
         Engine.Reset();
         PlayerPrefs.DeleteAll();
         CrossPlatformInputManager.Reset();
