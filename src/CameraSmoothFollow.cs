@@ -10,7 +10,7 @@ public class CameraSmoothFollow : MonoBehaviour
     {
         if (!target)
             return;
-        Vector3 wanted = target.position + target.rotation * offset;
+        Vector3 wanted = target.position + offset;
         transform.position = Vector3.Lerp(transform.position, wanted, smoothing * Time.deltaTime);
         transform.LookAt(target);
     }

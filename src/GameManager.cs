@@ -497,7 +497,7 @@ public class GameManager : MonoBehaviour
     }
     public void FullHealth()
     {
-        ReducePlayerHealth(-100,false);
+        ReducePlayerHealth(playerHealth - 100,false);
         revivePanel.SetActive(false);
     }
 

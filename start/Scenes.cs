@@ -284,11 +284,13 @@ public static class Scenes
         Btn("BtnSwitchWeapon", shooting.transform, Virtual("SwitchWeapon"));
 
         // The helicopter: kinematic until boarded; its trigger child (Heli) has the camera target as child 0.
-        var heli = Root("Helicopter", -30, 0, typeof(Rigidbody), typeof(HeliController), typeof(AudioSource), typeof(HeliCopterRotator), typeof(FireChecker));
+        var heli = Root("Helicopter", -30, 0, typeof(Rigidbody), typeof(HeliController), typeof(AudioSource), typeof(FireChecker));
         heli.transform.rotation = Quaternion.Euler(0, -90, 0);
         heli.C<Rigidbody>().isKinematic = true;
-        heli.C<HeliController>().enabled = heli.C<AudioSource>().enabled = heli.C<HeliCopterRotator>().enabled = false;
-        var heliTrigger = Obj("HeliTrigger", heli.transform, typeof(Heli));
+        heli.C<HeliController>().enabled = heli.C<AudioSource>().enabled = false;
+        // The rotor: Heli's trigger object spins while the helicopter flies.
+        var heliTrigger = Obj("HeliTrigger", heli.transform, typeof(Heli), typeof(HeliCopterRotator));
+        heliTrigger.C<HeliCopterRotator>().enabled = false;
         heliTrigger.Box<BoxCollider>(new Vector3(0, 2, 0), new Vector3(8, 4, 8), true);
         Obj("HeliCamTarget", heliTrigger.transform).At(0, 3, -10);
         var bullets = Obj("HeliBullets", null);
@@ -331,7 +333,8 @@ public static class Scenes
             c.camShoulder = Obj("CamShoulder", t).At(0.5f, 1.6f, 0);
             c.targetHitPoint = Obj("TargetHitPoint", t).At(0, 1.2f, 0).transform;
             c.missleSpawnPoint = Obj("MissileSpawnPoint", t).At(0, 1.5f, 1).transform;
-            (c.missile, c.cashCivilian, c.bulletDamage) = (missile, cash, 5f);
+            c.missleSpawnPoint.localRotation = Quaternion.Euler(0, 180, 0); // the missile model faces backwards
+            (c.missile, c.cashCivilian, c.bulletDamage, c.missileSpeedAdjustment) = (missile, cash, 5f, 30f);
             (c.ps_Dirt, c.ps_Wood, c.ps_Metal, c.ps_Concrete) = (Fx("DirtFx").C<ParticleSystem>(), Fx("WoodFx").C<ParticleSystem>(), Fx("MetalFx").C<ParticleSystem>(), Fx("ConcreteFx").C<ParticleSystem>());
             c.meleeAttackSwap = Clip("meleeSwap", 0.3f);
             GameObject Melee(string name, float damage)
@@ -432,6 +435,7 @@ public static class Scenes
 
         var trap = Obj("ExplosiveTrap", ai.transform, typeof(MeshRenderer), typeof(AudioSource), typeof(ExplosiveTrap)).At(30, 0, -30);
         trap.Box<BoxCollider>(new Vector3(0, 0.25f, 0), new Vector3(1, 0.5f, 1));
+        trap.C<BoxCollider>().enabled = trap.C<MeshRenderer>().enabled = false; // hidden until EnableTNT
         var et = trap.C<ExplosiveTrap>();
         (et.maxRange, et.blast, et.powerOfExplosion, et.explotionRadius, et.forceUpLiftValue) = (25, blastFx, 1000, 10, 1);
         Obj("TNT", trap.transform, typeof(Rigidbody), typeof(MeshRenderer)).C<Rigidbody>().isKinematic = true;
