@@ -1,0 +1,282 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using static AdNetworkName;
+using static RequestState;
+
+public class AdTests : GameTest
+{
+    public AdTests()
+    {
+        typeof(CAAdColonyManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+    }
+
+    static MediationManager Mm => ObveRia.Instance.getMediationManager();
+    static AdNetwork Net(AdNetworkName n) => Mm.getAdNetworkFromHashTable(n);
+    static int Count(Dictionary<AdNetworkName, int> counts, AdNetworkName n) => counts.GetValueOrDefault(n);
+    static void Native(string method, string arg = null) => Find("ObveRiaListener").SendMessage(method, arg);
+    static int[] Ids(Array list) => list.Cast<int>().ToArray();
+
+    // The settings are applied between the scene's Awake and ObveRia's Start, as a scene file sets them.
+    static void LoadAdTest(Action<ObveRia> settings = null)
+    {
+        SceneManager.LoadScene("AdTest");
+        Engine.Step();
+        settings?.Invoke(ObveRia.Instance);
+        Engine.Run(1);
+    }
+
+    [Fact]
+    public void Job25_AdTestShowAdRunsInterstitialWhoseDisplayAndCloseComeBackThroughListener()
+    {
+        LoadAdTest();
+        var net = Net(REVMOBFULLSCREEN);
+        int shown = Count(CAAdnetworkUtils.impressions, REVMOBFULLSCREEN);
+        Engine.Click(Find("BtnShowAd0"));
+        Assert.Equal(0, net.shownForSceneIndex);
+        Engine.Step();
+        Assert.Equal(shown + 1, Count(CAAdnetworkUtils.impressions, REVMOBFULLSCREEN));
+        Assert.Equal(Idle, net.isAdLoaded);
+        Engine.Run(0.04f);
+        Assert.Equal(-1, net.shownForSceneIndex);
+        Assert.Equal(Completed, net.isAdLoaded);
+    }
+
+    [Fact]
+    public void Job25_AdTestBannerShowsAndHidesAndUnpaidStoreChangesNothing()
+    {
+        LoadAdTest();
+        Engine.Click(Find("BtnShowBanner"));
+        Assert.Equal(0, Net(ADMOBBANNER).shownForSceneIndex);
+        Engine.Click(Find("BtnHideBanner"));
+        Assert.Equal(-1, Net(ADMOBBANNER).shownForSceneIndex);
+        Engine.Click(Find("BtnRemoveAds"));
+        Engine.Click(Find("BtnRestore"));
+        Engine.Step();
+        Assert.False(PlayerPrefs.HasKey("real.gangster.crime_rds"));
+        Assert.False(Mm.isHideAds);
+    }
+
+    [Fact]
+    public void Job25_PaidRemoveAdsStoresFlagAndHidesAds()
+    {
+        LoadAdTest();
+        AppStore.Paid = true;
+        Engine.Click(Find("BtnRemoveAds"));
+        Engine.Step();
+        Assert.Equal(1, PlayerPrefs.GetInt("real.gangster.crime_rds"));
+        Assert.True(Mm.isHideAds);
+        Engine.Click(Find("BtnShowBanner"));
+        Assert.Equal(-1, Net(ADMOBBANNER).shownForSceneIndex);
+    }
+
+    [Fact]
+    public void Job26_MediationStartWithRtbInitializesEveryNetworkRequestsInterstitialsAndFetchesSceneLists()
+    {
+        LoadAdTest();
+        for (var n = OBVERIA; n <= ADCOLONYREWARDEDVIDEO; n++)
+            Assert.True(Net(n).isInitialized, n.ToString());
+        Assert.All(new[] { APPLOVININTERSTITIAL, STARTAPPINTERSTITIAL, REVMOBFULLSCREEN, ADCOLONY }, n => Assert.Equal(Completed, Net(n).isAdLoaded));
+        Assert.Equal(new[] { 6, 3, 5 }, Ids(Mm.scenesArray[0].interstitialAndVideoDetails.networkList));
+        Assert.Equal(new[] { 3, 6, 5 }, Ids(Mm.scenesArray[1].interstitialAndVideoDetails.networkList));
+        Assert.Equal(new[] { 6, 5 }, Ids(Mm.scenesArray[2].interstitialAndVideoDetails.networkList));
+    }
+
+    [Fact]
+    public void Job26_MediationStartWithoutRtbBuildsTheTableFromTheScenes()
+    {
+        LoadAdTest(o => o.isRTB = false);
+        Assert.Equal(new[] { OBVERIA, APPLOVININTERSTITIAL, APPLOVINREWARDEDVIDEO, STARTAPPINTERSTITIAL, REVMOBFULLSCREEN, ADCOLONY, ADCOLONYREWARDEDVIDEO, ADMOBBANNER },
+            Mm.adNetworksObjHashTable.Keys.Cast<AdNetworkName>().Order());
+        Assert.True(Net(OBVERIA).isInitialized);
+        Assert.Equal(Completed, Net(APPLOVININTERSTITIAL).isAdLoaded);
+        Assert.Equal(new[] { 1, 3, 5 }, Ids(Mm.scenesArray[0].interstitialAndVideoDetails.networkList));
+    }
+
+    [Fact]
+    public void Job27_ShowInterstitialShowsFirstLoadedNetworkAndSavesRequestImpressionClick()
+    {
+        LoadAdTest();
+        int req = Count(CAAdnetworkUtils.requests, REVMOBFULLSCREEN), next = Count(CAAdnetworkUtils.requests, APPLOVININTERSTITIAL);
+        int imp = Count(CAAdnetworkUtils.impressions, REVMOBFULLSCREEN), clk = Count(CAAdnetworkUtils.clicks, REVMOBFULLSCREEN);
+        ObveRia.Instance.ShowInterstitial(0);
+        Engine.Step();
+        Native("UserClickedInTheAd", "Fullscreen");
+        Assert.Equal(req + 1, Count(CAAdnetworkUtils.requests, REVMOBFULLSCREEN));
+        Assert.Equal(next, Count(CAAdnetworkUtils.requests, APPLOVININTERSTITIAL));
+        Assert.Equal(imp + 1, Count(CAAdnetworkUtils.impressions, REVMOBFULLSCREEN));
+        Assert.Equal(clk + 1, Count(CAAdnetworkUtils.clicks, REVMOBFULLSCREEN));
+    }
+
+    [Fact]
+    public void Rule_ShowAdWithoutLoadedAdReportsFailureStartsLoadAndTriesNext()
+    {
+        LoadAdTest();
+        Native("AdDidFail", "Fullscreen");
+        int shown = Count(CAAdnetworkUtils.impressions, APPLOVININTERSTITIAL);
+        ObveRia.Instance.ShowInterstitial(0);
+        var failed = Net(REVMOBFULLSCREEN);
+        Assert.Equal(-1, failed.shownForSceneIndex);
+        Engine.Step();
+        Assert.Equal(Completed, failed.isAdLoaded);
+        Assert.Equal(shown + 1, Count(CAAdnetworkUtils.impressions, APPLOVININTERSTITIAL));
+    }
+
+    [Fact]
+    public void Rule_SkipFirstSkipsTheSessionsFirstShowAndFailoverIsMarkedOnTheLast()
+    {
+        LoadAdTest();
+        Mm.scenesArray[0].interstitialAndVideoDetails.skipFirst = true;
+        int req = Count(CAAdnetworkUtils.requests, REVMOBFULLSCREEN), last = Count(CAAdnetworkUtils.requests, STARTAPPINTERSTITIAL);
+        ObveRia.Instance.ShowInterstitial(0);
+        Assert.Equal(req, Count(CAAdnetworkUtils.requests, REVMOBFULLSCREEN));
+        Native("AdDidFail", "Fullscreen");
+        Native("onAppLovinEventReceived", "LOADINTERFAILED");
+        ObveRia.Instance.ShowInterstitial(0);
+        Assert.Equal((false, false, true), (Net(REVMOBFULLSCREEN).isFailOver, Net(APPLOVININTERSTITIAL).isFailOver, Net(STARTAPPINTERSTITIAL).isFailOver));
+        Assert.Equal(last + 1, Count(CAAdnetworkUtils.requests, STARTAPPINTERSTITIAL));
+        Engine.Run(0.1f);
+        Assert.False(Net(STARTAPPINTERSTITIAL).isFailOver);
+        Native("AdDidFail", "Fullscreen");
+        Native("onAppLovinEventReceived", "LOADINTERFAILED");
+        Native("failedLoadAd", "no fill");
+        int stats = Server.StatsBodies.Count;
+        ObveRia.Instance.ShowInterstitial(0);
+        Engine.Run(0.5f);
+        Assert.Equal(stats + 1, Server.StatsBodies.Count); // only the failover's failure sends the stats
+    }
+
+    [Fact]
+    public void Job28_NativeCallbacksChangeTheirNetworksState()
+    {
+        LoadAdTest();
+        Native("onAppLovinEventReceived", "LOADINTERFAILED");
+        Native("onAppLovinEventReceived", "LOADEDREWARDED");
+        Native("failedLoadAd", "no fill");
+        Native("AdDidFail", "Fullscreen");
+        Native("VideoLoaded");
+        Native("RewardedVideoNotCompletelyLoaded");
+        Native("didSucceedToLoadRewardedVideoEvent", "AdTest");
+        Native("didInitializeEvent", "false");
+        var names = new[] { APPLOVININTERSTITIAL, APPLOVINREWARDEDVIDEO, STARTAPPINTERSTITIAL, REVMOBFULLSCREEN, REVMOBVIDEO, REVMOBREWARDEDVIDEO, OBVERIAREWARDEDVIDEO };
+        Assert.Equal(new[] { Failed, Completed, Failed, Failed, Completed, Failed, Completed }, names.Select(n => Net(n).isAdLoaded));
+        Assert.False(Net(OBVERIA).isInitialized || Net(OBVERIAREWARDEDVIDEO).isInitialized);
+        Native("didCloseAd");
+        Assert.Equal(Requested, Net(STARTAPPINTERSTITIAL).isAdLoaded);
+        string State() => string.Join(",", Mm.adNetworksObjHashTable.Values.Cast<AdNetwork>().Select(a => $"{a.isAdLoaded}{a.isInitialized}{a.shownForSceneIndex}"));
+        string before = State();
+        Native("onAppLovinEventReceived", "SOMETHINGELSE");
+        Native("AdDidReceive", "Banner");
+        Assert.Equal(before, State());
+    }
+
+    [Fact]
+    public void Rule_ListenerMatchesAppLovinTokensBySubstringAndRefusesBadInitString()
+    {
+        LoadAdTest();
+        var inter = Net(APPLOVININTERSTITIAL);
+        Native("onAppLovinEventReceived", "LOADINTERFAILED");
+        Native("onAppLovinEventReceived", "AL:LOADEDINTER:zone");
+        Assert.Equal(Completed, inter.isAdLoaded);
+        Native("onAppLovinEventReceived", "LOADINTERFAILED:204"); // the failure alone needs the exact string
+        Assert.Equal(Completed, inter.isAdLoaded);
+        Native("onAppLovinEventReceived", "AL:LOADEDREWARDED");
+        Assert.Equal(Completed, Net(APPLOVINREWARDEDVIDEO).isAdLoaded);
+        Native("didInitializeEvent", "FALSE");
+        Native("didInitializeEvent", "yes");
+        Assert.False(Net(OBVERIA).isInitialized);
+    }
+
+    [Fact]
+    public void Job29_RtbCompletedReplyReplacesRewardedListSavesTokenAndLoadsIt()
+    {
+        LoadAdTest();
+        string token = PlayerPrefs.GetString("sessionToken");
+        RTBNetworkManager.Instance.SendPostRequest(AdFormat.REWARDED, 0, PlaceholderName.AdTest);
+        Engine.Run(1);
+        Assert.Equal(new[] { 8, 4 }, Ids(Mm.scenesArray[0].rewardedVideoDetails.networkList));
+        Assert.NotEqual(token, PlayerPrefs.GetString("sessionToken"));
+        Assert.Equal(Completed, Net(REVMOBREWARDEDVIDEO).isAdLoaded);
+    }
+
+    [Fact]
+    public void Rule_RtbOtherMessageErrorAndTimeoutCountAsFailedAndLoadFromOldList()
+    {
+        LoadAdTest();
+        var layer = Find<NetworkLayer>("ObveRiaListener");
+        var rewarded = Net(APPLOVINREWARDEDVIDEO);
+        string token = PlayerPrefs.GetString("sessionToken");
+        void Fetch(float seconds)
+        {
+            Native("onAppLovinEventReceived", "LOADREWARDEDFAILED");
+            RTBNetworkManager.Instance.SendPostRequest(AdFormat.REWARDED, 0, PlaceholderName.None);
+            Engine.Run(seconds);
+        }
+        Fetch(1);
+        Assert.Equal(Completed, rewarded.isAdLoaded);
+        var port = new TcpListener(IPAddress.Loopback, 0);
+        port.Start();
+        port.Stop();
+        layer.serverUrl = $"http://127.0.0.1:{((IPEndPoint)port.LocalEndpoint).Port}/";
+        Fetch(1);
+        Assert.Equal(Completed, rewarded.isAdLoaded);
+        var silent = new TcpListener(IPAddress.Loopback, 0);
+        silent.Start();
+        layer.serverUrl = $"http://127.0.0.1:{((IPEndPoint)silent.LocalEndpoint).Port}/";
+        Fetch(2.5f);
+        Assert.Equal(Failed, rewarded.isAdLoaded);
+        Engine.Run(1);
+        silent.Stop();
+        Assert.Equal(Completed, rewarded.isAdLoaded);
+        Assert.Equal(new[] { 4, 10 }, Ids(Mm.scenesArray[0].rewardedVideoDetails.networkList));
+        Assert.Equal(token, PlayerPrefs.GetString("sessionToken"));
+    }
+
+    [Fact]
+    public void Job30_AdColonyStartsWithConsentAndBothZonesInitializeAndAdmobGetsConsent()
+    {
+        LoadAdTest(o => o.userConsent = false);
+        Assert.Contains("AdColony: configure app-adcolony zones vz-interstitial,vz-rewarded consent 0", Log.ToString());
+        Assert.True(Net(ADCOLONY).isInitialized && Net(ADCOLONYREWARDEDVIDEO).isInitialized);
+        Assert.Equal(Completed, Net(ADCOLONY).isAdLoaded);
+        Assert.False((bool)typeof(CAAdmob).GetField("userConsent", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(CAAdmob.Instance));
+    }
+
+    [Fact]
+    public void Job30_AdmobNativeAdIsAvailableWhileLoadedUntilOneGuiPass()
+    {
+        LoadAdTest(o => o.scenes[0].nativeDetails = new CANativeDetails { enabled = true, adType = ADMOBNATIVE });
+        var native = Net(ADMOBNATIVE);
+        Mm.configureAdmobNativeAd(0, Find("AdTest"), "image1.png", "image2.png");
+        Assert.False(native.isAdAvailable());
+        Mm.changeAdNetworkLoadState(ADMOBNATIVE, Completed);
+        Assert.True(native.isAdAvailable());
+        Mm.onGUIForNativeAd(0);
+        Assert.False(native.isAdAvailable());
+    }
+
+    [Fact]
+    public void Rule_AdColonyInitializesOnlyOnce()
+    {
+        var manager = new CAAdColonyManager();
+        manager.initialize("app", "zone1", "zone2", true);
+        manager.initialize("app", "zone1", "zone2", false);
+        Assert.Single(Log.ToString().Split('\n'), line => line.StartsWith("AdColony: configure"));
+        Assert.Contains("consent 1", Log.ToString());
+    }
+
+    [Fact]
+    public void Job31_DeviceIdFromTheJavaSideStartsMediationOnAndroid()
+    {
+        Application.platform = RuntimePlatform.Android;
+        Load("AdTest");
+        Assert.Empty(Mm.adNetworksObjHashTable);
+        Engine.Step();
+        Assert.True(Guid.TryParse(ObveRia.Instance.deviceId, out _));
+        Assert.Equal(ObveRia.Instance.deviceId, Mm.uniqueDeviceID);
+        Assert.NotNull(Net(OBVERIA));
+    }
+}
