@@ -44,11 +44,11 @@ public enum PlaceholderName { None, AdTest, GunShopNext, Pause }
 
 public enum RequestState { Idle, Requested, Completed, Failed }
 
-public enum ObveRiaShowAdMechanism { Priority, RoundRobin }
+public enum ObveRiaShowAdMechanism { Priority }
 
 // The store the game is published on, sent to the RTB server as "store".
-public enum ObveRiaPlatform { GooglePlay, AppStore }
+public enum ObveRiaPlatform { GooglePlay }
 
-public enum BannerSize { Banner, SmartBanner }
+public enum BannerSize { Banner }
 
-public enum BannerPosition { Bottom, Top }
+public enum BannerPosition { Bottom }

@@ -12,7 +12,7 @@ namespace UnityEngine.Advertisements { public static class Advertisement { } }
 
 namespace AdColony
 {
-    public enum AdOrientationType { AdColonyOrientationPortrait, AdColonyOrientationLandscape, AdColonyOrientationAll }
+    public enum AdOrientationType { AdColonyOrientationAll }
 
     public class AppOptions
     {
@@ -21,7 +21,7 @@ namespace AdColony
         public AdOrientationType AdOrientation;
     }
 
-    public class Zone { public string Identifier; }
+    public class Zone { }
 
     public class InterstitialAd { public string ZoneId; }
 
@@ -34,7 +34,7 @@ namespace AdColony
         public static void Configure(string appId, AppOptions appOptions, params string[] zoneIds)
         {
             Debug.Log("AdColony: configure " + appId + " zones " + string.Join(",", zoneIds) + " consent " + appOptions.GdprConsentString);
-            List<Zone> zones = zoneIds.Select(id => new Zone { Identifier = id }).ToList();
+            List<Zone> zones = zoneIds.Select(id => new Zone()).ToList();
             Engine.Post(() => OnConfigurationCompleted?.Invoke(zones));
         }
 

@@ -20,7 +20,6 @@ namespace UnityStandardAssets.CrossPlatformInput
     {
         static readonly Dictionary<string, int> downFrame = new();
         static readonly HashSet<string> held = new();
-        static readonly Dictionary<string, float> axes = new();
 
         public static bool GetButtonDown(string name) => downFrame.GetValueOrDefault(name, -1) == Time.frameCount;
         public static bool GetButton(string name) => held.Contains(name);
@@ -32,14 +31,12 @@ namespace UnityStandardAssets.CrossPlatformInput
         }
 
         public static void SetButtonUp(string name) => held.Remove(name);
-        public static float GetAxis(string name) => axes.GetValueOrDefault(name);
-        public static void SetAxis(string name, float value) => axes[name] = value;
+        public static void SetAxis(string name, float value) { }
 
         public static void Reset()
         {
             downFrame.Clear();
             held.Clear();
-            axes.Clear();
         }
     }
 }

@@ -8,16 +8,16 @@ namespace SimpleJSON
     {
         public virtual JSONNode this[string key] { get { return new JSONLazyCreator(this, key); } set { } }
 
-        public virtual JSONNode this[int index] { get { return new JSONLazyCreator(null, null); } set { } }
+        public virtual JSONNode this[int index] { get { return new JSONLazyCreator(null, null); } }
 
         public virtual int Count { get { return 0; } }
 
-        public virtual string Value { get { return ""; } set { } }
+        public virtual string Value { get { return ""; } }
 
         public virtual int AsInt
         {
             get { int.TryParse(Value, out int n); return n; }
-            set { Value = value.ToString(); }
+            set { }
         }
 
         public virtual void Add(string key, JSONNode item) { }
@@ -87,7 +87,7 @@ namespace SimpleJSON
     {
         readonly List<JSONNode> items = new List<JSONNode>();
 
-        public override JSONNode this[int index] { get { return items[index]; } set { items[index] = value; } }
+        public override JSONNode this[int index] { get { return items[index]; } }
 
         public override int Count { get { return items.Count; } }
 
@@ -99,8 +99,8 @@ namespace SimpleJSON
     // A string, or a number / true / false / null kept as its JSON text.
     public class JSONData : JSONNode
     {
-        string value;
-        bool isNumber;
+        readonly string value;
+        readonly bool isNumber;
 
         public JSONData(string value, bool isNumber)
         {
@@ -108,9 +108,7 @@ namespace SimpleJSON
             this.isNumber = isNumber;
         }
 
-        public override string Value { get { return value; } set { this.value = value; isNumber = false; } }
-
-        public override int AsInt { set { this.value = value.ToString(); isNumber = true; } }
+        public override string Value { get { return value; } }
 
         public override string ToString() { return isNumber ? value : Quote(value); }
     }
@@ -126,8 +124,6 @@ namespace SimpleJSON
             this.parent = parent;
             this.key = key;
         }
-
-        public override string Value { set { parent?.Add(key, new JSONData(value, false)); } }
 
         public override int AsInt { set { parent?.Add(key, new JSONData(value.ToString(), true)); } }
 

@@ -107,7 +107,7 @@ namespace UnityEngine
             objects.Clear(); behaviours.Clear(); routines.Clear(); invokes.Clear(); destroys.Clear();
             pending.Clear(); posts.Clear(); Input.down.Clear();
             (nextScene, nextOp, sceneName, building, fixedTime) = (null, null, "", false, 0);
-            (Time.now, Time.deltaTime, Time.unscaledDeltaTime, Time.timeScale, Time.frameCount, Time.fixedDeltaTime) = (0, 0, 0, 1, 0, 0.02f);
+            (Time.now, Time.deltaTime, Time.unscaledDeltaTime, Time.timeScale, Time.frameCount) = (0, 0, 0, 1, 0);
             Application.platform = RuntimePlatform.LinuxPlayer;
             QuitRequested = false;
             Physics.Clear();
@@ -243,12 +243,12 @@ namespace UnityEngine
         public static float time => (float)now;
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public const float fixedDeltaTime = 0.02f;
         public static float timeScale { get; set; } = 1;
         public static int frameCount { get; internal set; }
     }
 
-    public enum KeyCode { Space, Escape, D, F, Home }
+    public enum KeyCode { D, F, Home }
 
     public static class Input
     {
@@ -258,7 +258,7 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int sleepTimeout { get; set; }
+        public static int sleepTimeout;
     }
 
     public static class SleepTimeout
@@ -266,7 +266,7 @@ namespace UnityEngine
         public const int NeverSleep = -1;
     }
 
-    public enum RuntimePlatform { LinuxPlayer, WindowsEditor, Android, IPhonePlayer }
+    public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
 
     public static class Application
     {
@@ -280,13 +280,13 @@ namespace UnityEngine
         public static void LogWarning(object message) => Console.Out.WriteLine("WARNING: " + message);
         public static void LogError(object message) => Console.Out.WriteLine("ERROR: " + message);
         public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
-        public static void DrawLine(Vector3 start, Vector3 end, Color color = default) { }
+        public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color = default) { }
     }
 
     public static class Gizmos
     {
-        public static Color color { get; set; }
+        public static Color color;
         public static void DrawLine(Vector3 from, Vector3 to) { }
     }
 

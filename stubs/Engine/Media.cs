@@ -6,7 +6,7 @@ namespace UnityEngine
     {
         readonly Dictionary<string, object> parameters = new();
         readonly Dictionary<int, float> weights = new();
-        readonly Dictionary<int, string> states = new();
+        string state;
 
         public void SetBool(string name, bool value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.GetValueOrDefault(name) is true;
@@ -15,9 +15,9 @@ namespace UnityEngine
         // A trigger is a bool parameter set true.
         public void SetTrigger(string name) => parameters[name] = true;
         public void SetLayerWeight(int layerIndex, float weight) => weights[layerIndex] = weight;
-        public float GetLayerWeight(int layerIndex) => weights.TryGetValue(layerIndex, out var w) ? w : layerIndex == 0 ? 1 : 0;
-        public void Play(string stateName, int layer = -1) => states[Math.Max(layer, 0)] = stateName;
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { state = states.GetValueOrDefault(layerIndex) };
+        public float GetLayerWeight(int layerIndex) => weights.GetValueOrDefault(layerIndex, layerIndex == 0 ? 1 : 0);
+        public void Play(string stateName) => state = stateName;
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { state = layerIndex == 0 ? state : null };
     }
 
     public struct AnimatorStateInfo
@@ -38,7 +38,6 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public bool mute;
         public float volume = 1;
         public AudioClip lastPlayed { get; private set; }

@@ -2,14 +2,9 @@
 // moved each fixed step (no gravity, no solver), and trigger/collision messages when shapes meet.
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Impulse }
 
-    public struct LayerMask
-    {
-        public int value;
-        public static implicit operator int(LayerMask m) => m.value;
-        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
-    }
+    public struct LayerMask { }
 
     public struct RaycastHit
     {
@@ -20,13 +15,7 @@ namespace UnityEngine
         public Transform transform => rigidbody ? rigidbody.transform : collider.transform;
     }
 
-    public class Collision
-    {
-        public Collider collider;
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
-    }
+    public class Collision { }
 
     public abstract class Collider : Component
     {
@@ -82,15 +71,12 @@ namespace UnityEngine
         public Vector3 position { get => transform.position; set => transform.position = value; }
 
         // A kinematic body takes no forces.
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        public void AddForce(Vector3 force, ForceMode mode)
         {
-            if (isKinematic) return;
-            if (mode == ForceMode.Force || mode == ForceMode.Impulse) force /= mass;
-            if (mode == ForceMode.Force || mode == ForceMode.Acceleration) force *= Time.fixedDeltaTime;
-            velocity += force;
+            if (!isKinematic) velocity += force / mass;
         }
 
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0, ForceMode mode = ForceMode.Force)
+        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode)
         {
             var p = position;
             float fall = explosionRadius > 0 ? Math.Max(0, 1 - Vector3.Distance(p, explosionPosition) / explosionRadius) : 1;
@@ -171,13 +157,14 @@ namespace UnityEngine
 
             var cs = Live();
             var shapes = cs.ConvertAll(c => c.Shape());
+            var bodies = cs.ConvertAll(c => c.attachedRigidbody);
             var now = new Dictionary<(Collider, Collider), bool>();
             var enters = new List<(Collider, Collider, bool)>();
             for (int i = 0; i < cs.Count; i++)
                 for (int j = i + 1; j < cs.Count; j++)
                 {
                     Collider a = cs[i], b = cs[j];
-                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    Rigidbody ra = bodies[i], rb = bodies[j];
                     if (a.gameObject == b.gameObject || ra && ra == rb || !Overlap(shapes[i], shapes[j])) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
                     if (!trigger && !(ra && !ra.isKinematic) && !(rb && !rb.isKinematic)) continue;
@@ -191,7 +178,7 @@ namespace UnityEngine
             foreach (var (a, b, trigger) in enters)
             {
                 if (trigger) { Send(a, "OnTriggerEnter", b); Send(b, "OnTriggerEnter", a); }
-                else { Send(a, "OnCollisionEnter", new Collision { collider = b }); Send(b, "OnCollisionEnter", new Collision { collider = a }); }
+                else { Send(a, "OnCollisionEnter", new Collision()); Send(b, "OnCollisionEnter", new Collision()); }
             }
             foreach (var (a, b) in exits) { Send(a, "OnTriggerExit", b); Send(b, "OnTriggerExit", a); }
         }

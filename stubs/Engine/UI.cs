@@ -72,7 +72,7 @@ namespace UnityEngine.EventSystems
     public class EventSystem : MonoBehaviour
     {
         static EventSystem cur;
-        public static EventSystem current { get => cur ? cur : cur = new EventSystem(); set => cur = value; }
+        public static EventSystem current => cur ? cur : cur = new EventSystem();
         public GameObject currentSelectedGameObject { get; set; }
     }
 
