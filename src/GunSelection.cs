@@ -82,7 +82,7 @@ public class GunSelection : MonoBehaviour
         }
 
         // A trial lasts one session. When IsHaveTry is 1, the gun named by CurentGun loses its key
-        // and leaves the holder, and TryCount is cleared so another try is allowed. For CurentGun
+        // and leaves the holder, and TryCount and IsHaveTry are cleared so another try is allowed. For CurentGun
         // 4, this resets "Gun4" and removes index 3.
         if (PlayerPrefs.GetInt("IsHaveTry", 0) == 1)
         {
@@ -99,6 +99,7 @@ public class GunSelection : MonoBehaviour
             }
             PlayerPrefs.SetInt("Gun" + PlayerPrefs.GetInt("CurentGun", 0), 0);
             PlayerPrefs.SetInt("TryCount", 0);
+            PlayerPrefs.SetInt("IsHaveTry", 0);
         }
 
         remianTimes.text = RefreshMgr.Instance.GetLeftRefreshTimes().ToString();
@@ -270,9 +271,9 @@ public class GunSelection : MonoBehaviour
         remianTimes.text = RefreshMgr.Instance.GetLeftRefreshTimes().ToString();
 
         // A trial sets the same Gun key as a purchase, so the shop and the holder treat the gun as
-        // owned. IsHaveTry is left at 0 here, and Start revokes the gun only when it is 1.
+        // owned. IsHaveTry 1 marks it as a trial, so Start and the level's end revoke it.
         PlayerPrefs.SetInt("TryCount", 1);
-        PlayerPrefs.SetInt("IsHaveTry", 0);
+        PlayerPrefs.SetInt("IsHaveTry", 1);
         myAudio.PlayOneShot(clickSound);
 
         if (GunCounter == 1)

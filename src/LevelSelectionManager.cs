@@ -24,9 +24,8 @@ public class LevelSelectionManager : MonoBehaviour {
 
         // GetInt returns 0 for a missing key, so the first button is unlocked even on a first run.
         unlockedlevel = PlayerPrefs.GetInt("LevelsDone");
-        // The loop is inclusive, so levelbtns needs at least LevelsDone + 1 entries or indexing
-        // throws.
-        for(int i =0; i <= unlockedlevel; i++)
+        // The loop is inclusive: chapters 1 to LevelsDone + 1 open, as many as there are buttons.
+        for(int i =0; i <= unlockedlevel && i < levelbtns.Length; i++)
         {
             levelbtns[i].GetComponent<Button>().enabled = true;
             levelbtns[i].transform.GetChild(0).gameObject.SetActive(false);

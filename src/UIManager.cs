@@ -129,14 +129,14 @@ public class UIManager : MonoBehaviour
     public void AddCivilianKillCash(int cashAmt)
     {
         inGameCashCount += cashAmt;
-        PlayerPrefs.SetInt("CashReward", (PlayerPrefs.GetInt("CashReward") + inGameCashCount));
+        PlayerPrefs.SetInt("CashReward", (PlayerPrefs.GetInt("CashReward") + cashAmt));
         ShowCash();
     }
 
     public void AddCivilianKillCashPickup(int cashAmt)
     {
         inGameCashCount += cashAmt;
-        PlayerPrefs.SetInt("CashReward", (PlayerPrefs.GetInt("CashReward") + inGameCashCount));
+        PlayerPrefs.SetInt("CashReward", (PlayerPrefs.GetInt("CashReward") + cashAmt));
         ShowCash();
     }
 
@@ -232,6 +232,7 @@ public class UIManager : MonoBehaviour
 
             PlayerPrefs.SetInt("Gun" + PlayerPrefs.GetInt("CurentGun", 0), 0);
             PlayerPrefs.SetInt("TryCount", 0);
+            PlayerPrefs.SetInt("IsHaveTry", 0);
         }
         StartCoroutine(Loading("GamePlay"));
     }
@@ -292,9 +293,8 @@ public class UIManager : MonoBehaviour
                 CytarenSdk.Instance.ShowInterstitial();
             }
             UnlockNextLevel();
-            // In-game cash plus the level reward, e.g. 150 collected plus a reward of 500 adds 650
-            // to the saved balance.
-            int TotalCashReward = inGameCashCount + (GameManager.instance.levelStatsRef.cashReward);
+            // The kills' cash is already saved, so only the level reward is added.
+            int TotalCashReward = GameManager.instance.levelStatsRef.cashReward;
 
             PlayerPrefs.SetInt("CashReward", (PlayerPrefs.GetInt("CashReward") + TotalCashReward));
 
@@ -334,7 +334,9 @@ public class UIManager : MonoBehaviour
             }
         }
 
-        // Runs after both a win and a loss.
+        // After both a win and a loss, a trial gun is revoked.
+        if (PlayerPrefs.GetInt("IsHaveTry", 0) != 1)
+            yield break;
         if (PlayerPrefs.HasKey("Gun" + PlayerPrefs.GetInt("CurentGun", 0)))
         {
 
@@ -355,13 +357,13 @@ public class UIManager : MonoBehaviour
 
         PlayerPrefs.SetInt("Gun" + PlayerPrefs.GetInt("CurentGun", 0), 0);
         PlayerPrefs.SetInt("TryCount", 0);
+        PlayerPrefs.SetInt("IsHaveTry", 0);
     }
 
     public void NextLevel()
     {
         myAudio.PlayOneShot(clickSound);
-        // CurrentLevel is also raised in UnlockNextLevel when a level is won.
-        PlayerPrefs.SetInt("CurrentLevel", PlayerPrefs.GetInt("CurrentLevel") + 1);
+        // CurrentLevel was already raised in UnlockNextLevel when the level was won.
         StartCoroutine(Loading("GamePlay"));
         // Runs after the load is started, while this scene's player still exists.
         GameManager.instance.activePlayer.transform.position = new Vector3(816.8f, 28.846f, 1122.2f);

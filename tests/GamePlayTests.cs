@@ -204,6 +204,7 @@ public class GamePlayTests : GameTest
         PlayerPrefs.SetInt("CashReward", 100);
         PlayerPrefs.SetInt("CurentGun", 5);
         PlayerPrefs.SetInt("Gun5", 1);
+        PlayerPrefs.SetInt("IsHaveTry", 1);
         Play.Mission(0);
         DataHolderScript.Instance.weaonHolder.Add(4);
         Play.Kill(1, 2, 3);
@@ -215,7 +216,7 @@ public class GamePlayTests : GameTest
         Engine.Run(0.2f);
         Assert.True(On("WinScreen"));
         Assert.False(On("Level1"));
-        Assert.Equal((1, 1, 600, 0), (Pref("LevelsDone"), Pref("CurrentLevel"), Pref("CashReward"), Pref("Gun5")));
+        Assert.Equal((1, 1, 600, 0, 0), (Pref("LevelsDone"), Pref("CurrentLevel"), Pref("CashReward"), Pref("Gun5"), Pref("IsHaveTry")));
         Assert.Equal("YOU HAVE EARNED 500 CASH REWARD", Play.UI.cashRewardTxt.text);
         Assert.Equal(new[] { 0 }, DataHolderScript.Instance.weaonHolder);
         Assert.Contains("Mission 1 Completed", GameAnalytics.Events);
@@ -361,7 +362,7 @@ public class GamePlayTests : GameTest
         DataHolderScript.Instance.weaonHolder.Add(2);
         Engine.Click(Find("BtnPause"));
         Engine.Click(Find("BtnRestart"));
-        Assert.Equal((1f, 0, 0), (Time.timeScale, Pref("Gun3"), Pref("TryCount")));
+        Assert.Equal((1f, 0, 0, 0), (Time.timeScale, Pref("Gun3"), Pref("TryCount"), Pref("IsHaveTry")));
         Assert.Equal(new[] { 0 }, DataHolderScript.Instance.weaonHolder);
         Assert.True(On("LoadingScreen"));
         int loads = Scenes.Loads;
@@ -381,20 +382,66 @@ public class GamePlayTests : GameTest
         Assert.Equal(("Menu", 1f), (Scene, Time.timeScale));
     }
 
-    [Fact]
-    public void Job17_NextLevelRaisesCurrentLevelAndReloadsGamePlay()
+    static void LevelEnds(bool won)
     {
-        PlayerPrefs.SetInt("CurrentLevel", 2);
-        Play.Start();
-        Play.UI.gameWinScreen.SetActive(true);
+        Play.UI.StartCoroutine(Play.UI.GameOverUI(won, 0));
+        Engine.Step();
+    }
+
+    [Fact]
+    public void Job17_NextLevelAfterAWinPlaysTheNextChapter()
+    {
+        PlayerPrefs.SetInt("LevelsDone", 2);
+        Play.Mission(2);
+        LevelEnds(true);
         var player = Play.Player;
         Engine.Click(Find("BtnNextLevel"));
-        Assert.Equal(3, Pref("CurrentLevel"));
+        Assert.Equal((3, 3), (Pref("LevelsDone"), Pref("CurrentLevel")));
         Assert.Equal(new Vector3(816.8f, 28.846f, 1122.2f), player.transform.position);
         int loads = Scenes.Loads;
         Engine.Step();
         Engine.Step();
         Assert.Equal(("GamePlay", loads + 1), (Scene, Scenes.Loads));
+        Play.Mission(3);
+        Assert.Contains("Mission 4 Started", GameAnalytics.Events);
+        Assert.DoesNotContain("Mission 5 Started", GameAnalytics.Events);
+    }
+
+    [Fact]
+    public void Rule_KillCashIsSavedOnceAndAWinAddsOnlyTheReward()
+    {
+        PlayerPrefs.SetInt("CashReward", 1000);
+        Play.Mission(0);
+        Play.UI.AddCivilianKillCash(100);
+        Assert.Equal(1100, Pref("CashReward"));
+        Play.UI.AddCivilianKillCash(100);
+        Assert.Equal(1200, Pref("CashReward"));
+        LevelEnds(true);
+        Assert.Equal(1700, Pref("CashReward"));
+    }
+
+    [Fact]
+    public void Rule_TrialGunEndsWithTheLevelAndABoughtOneStays()
+    {
+        PlayerPrefs.SetInt("CashReward", 2000);
+        Load("GunSelection");
+        Engine.Click(Find("BtnMinigun"));
+        Engine.Step();
+        Engine.Click(Find("BtnTry"));
+        Engine.Run(2);
+        Play.Start();
+        LevelEnds(false);
+        Assert.Equal((0, 0, 0), (Pref("Gun5"), Pref("IsHaveTry"), Pref("TryCount")));
+        Assert.DoesNotContain(4, DataHolderScript.Instance.weaonHolder);
+        Load("GunSelection");
+        Engine.Click(Find("BtnMinigun"));
+        Engine.Step();
+        Engine.Click(Find("BtnBuy"));
+        Play.Start();
+        LevelEnds(false);
+        Engine.Click(Find("BtnLoseRestart"));
+        Load("GunSelection");
+        Assert.Equal((1, 0), (Pref("Gun5"), Pref("CashReward")));
     }
 
     [Fact]

@@ -36,7 +36,7 @@ public class GunShopTests : GameTest
         Load("GunSelection");
         Assert.Contains("CytarenSdk: interstitial shown", Log.ToString());
         Assert.Equal(new[] { 0, 2, 4 }, Holder);
-        Assert.Equal((0, 0), (Pref("Gun4"), Pref("TryCount")));
+        Assert.Equal((0, 0, 0), (Pref("Gun4"), Pref("TryCount"), Pref("IsHaveTry")));
         Assert.True(Shop.Guns[0].activeSelf && Shop.selectedBar[0].activeSelf);
         Assert.Equal("Free", Shop.car_rates.text);
         Assert.Equal("3", Shop.remianTimes.text);
@@ -76,7 +76,7 @@ public class GunShopTests : GameTest
         Assert.Equal(0, Pref("Gun5"));
         Engine.Step();
         Assert.Equal("2", Shop.remianTimes.text);
-        Assert.Equal((1, 1, 5), (Pref("TryCount"), Pref("Gun5"), Pref("CurentGun")));
+        Assert.Equal((1, 1, 5, 1), (Pref("TryCount"), Pref("Gun5"), Pref("CurentGun"), Pref("IsHaveTry")));
         Engine.Run(2);
         Assert.Contains(4, Holder);
     }

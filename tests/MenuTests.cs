@@ -61,6 +61,16 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void Rule_FinishedGameOpensAllTenChaptersWithoutError()
+    {
+        PlayerPrefs.SetInt("LevelsDone", 10);
+        Screen.sleepTimeout = 0;
+        Load("MainSelection");
+        Assert.All(Levels.levelbtns, b => Assert.True(b.enabled && !b.transform.GetChild(0).gameObject.activeSelf));
+        Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
+    }
+
+    [Fact]
     public void Job04_SelectChapterStoresLevelAndLoadsGamePlay()
     {
         PlayerPrefs.SetInt("LevelsDone", 2);
