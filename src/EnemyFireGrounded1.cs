@@ -186,6 +186,9 @@ public class EnemyFireGrounded1 : MonoBehaviour {
 					GameObject EXPLODE= Instantiate (blast, transform.position, transform.rotation);
 				Destroy (EXPLODE, 1);
 				}
+				if (GangsterInOpenWorld.instance) {
+					GangsterInOpenWorld.instance.killingGangsterOpenWorld ();
+				}
 
 		}
 	}

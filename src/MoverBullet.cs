@@ -16,6 +16,14 @@ public class MoverBullet : MonoBehaviour {
 
 	private void OnCollisionEnter(Collision other)
 	{
+		if (collisionEffect) {
+			GameObject effect = Instantiate (collisionEffect, transform.position, transform.rotation);
+			Destroy (effect, 1);
+		}
+		EnemyFireGrounded1 enemy = other.gameObject.GetComponent<EnemyFireGrounded1> ();
+		if (enemy) {
+			enemy.ReduceEnemy (damage);
+		}
 		Destroy (gameObject);
 	}
 }

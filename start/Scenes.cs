@@ -450,6 +450,9 @@ public static class Scenes
         gang.gangstar2 = Soldier("Gangster2", pre, 0, 0);
         gang.postion1 = Obj("GangsterPosition1", ai.transform).At(-30, 0, 40).transform;
         gang.postion2 = Obj("GangsterPosition2", ai.transform).At(-33, 0, 40).transform;
+        // The open world's two gangsters start at their spawn points.
+        Soldier("Gangster1", ai.transform, -30, 40);
+        Soldier("Gangster2", ai.transform, -33, 40);
 
         var path = Root("VehiclePath", 40, 0, typeof(VehiclePath));
         for (int i = 0; i < 4; i++)

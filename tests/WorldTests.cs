@@ -348,16 +348,44 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Job23_GangstersRespawnThirtySecondsAfterSecondKill()
+    public void Job23_HeliBulletsKillGangstersThatRespawnThirtySecondsAfterTheSecond()
     {
         Play.Start();
-        GangsterInOpenWorld.instance.killingGangsterOpenWorld();
-        GangsterInOpenWorld.instance.killingGangsterOpenWorld();
+        Play.Player.transform.position = Play.At(-30, 0, 0);
+        Engine.Step();
+        Engine.Click(Find("BtnHeli"));
+        Engine.Run(1.6f);
+        var gangster = Find<EnemyFireGrounded1>("Gangster1");
+        gangster.transform.position = Find("GunPoint1").transform.position + new Vector3(-10, -1, 0);
+        var fire = Find<ButtonUpDownScript>("BtnHeliShoot");
+        fire.OnPointerDown(new PointerEventData(EventSystem.current));
+        Engine.Run(0.5f);
+        Assert.True(gangster.enemyHealth < 100 && gangster.Slider.value == gangster.enemyHealth);
+        Assert.NotNull(Find("BlastFx(Clone)"));
+        gangster.enemyHealth = 1;
+        Engine.Run(0.5f);
+        fire.OnPointerUp(new PointerEventData(EventSystem.current));
+        Assert.True(gangster.GetComponent<Animator>().GetBool("Dead"));
+        Assert.NotNull(Find("Ragdoll(Clone)"));
+        Engine.Run(6);
+        Assert.False(gangster.gameObject.activeSelf);
+        Find<EnemyFireGrounded1>("Gangster2").ReduceEnemy(100);
         Engine.Run(29.9f);
         Assert.Null(Find("Gangster1(Clone)"));
         Engine.Run(0.2f);
         Assert.Equal(Play.At(-30, 0, 40), Find("Gangster1(Clone)").transform.position);
         Assert.Equal(Play.At(-33, 0, 40), Find("Gangster2(Clone)").transform.position);
+    }
+
+    [Fact]
+    public void Rule_BulletHittingTheGroundOnlyShowsItsEffect()
+    {
+        Play.Start();
+        var bullet = UnityEngine.Object.Instantiate(Play.Made("SoldierBullet"), Play.At(-25, 0.5f, 20), Quaternion.Euler(90, 0, 0));
+        Engine.Run(0.1f);
+        Assert.False(bullet);
+        Assert.NotNull(Find("BlastFx(Clone)"));
+        Assert.Equal(100, Find<EnemyFireGrounded1>("Soldier").enemyHealth);
     }
 
     [Fact]

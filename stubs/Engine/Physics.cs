@@ -15,7 +15,8 @@ namespace UnityEngine
         public Transform transform => rigidbody ? rigidbody.transform : collider.transform;
     }
 
-    public class Collision { }
+    // What a collision message carries: the other object.
+    public class Collision { public GameObject gameObject; }
 
     public abstract class Collider : Component
     {
@@ -178,7 +179,7 @@ namespace UnityEngine
             foreach (var (a, b, trigger) in enters)
             {
                 if (trigger) { Send(a, "OnTriggerEnter", b); Send(b, "OnTriggerEnter", a); }
-                else { Send(a, "OnCollisionEnter", new Collision()); Send(b, "OnCollisionEnter", new Collision()); }
+                else { Send(a, "OnCollisionEnter", new Collision { gameObject = b.gameObject }); Send(b, "OnCollisionEnter", new Collision { gameObject = a.gameObject }); }
             }
             foreach (var (a, b) in exits) { Send(a, "OnTriggerExit", b); Send(b, "OnTriggerExit", a); }
         }
