@@ -6,6 +6,7 @@ using System.Reflection;
 using AdServerStandIn;
 using CnControls;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityStandardAssets.CrossPlatformInput;
 
@@ -94,6 +95,10 @@ public static class Commands
                 if ((go = Find(w[1])) != null)
                     Call(go, w[2], w.Skip(3).ToArray());
                 return true;
+            case "hold" or "release" when GameObject.Find(w[1])?.GetComponent<EventTrigger>() != null:
+                Engine.Press(GameObject.Find(w[1]), w[0] == "hold");
+                Frame();
+                return true;
             case "hold":
                 CrossPlatformInputManager.SetButtonDown(w[1]);
                 Frame();
@@ -165,6 +170,8 @@ public static class Commands
             object r = m.Invoke(c, values);
             if (r is IEnumerator e && c is MonoBehaviour b)
                 b.StartCoroutine(e);
+            else if (m.ReturnType != typeof(void))
+                Console.WriteLine("  = " + (Text(r) ?? r?.ToString() ?? "null"));
         }
         catch (TargetInvocationException e)
         {

@@ -4,6 +4,7 @@
 using CnControls;
 using UnityEngine;
 using UnityEngine.AI;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
 
@@ -23,9 +24,9 @@ public static class Scenes
             build();
         });
         Add("Menu", () => Menu(adServerUrl));
-        Add("MainSelection", MainSelection);
-        Add("GunSelection", GunSelection);
-        Add("GamePlay", GamePlay);
+        Add("MainSelection", () => MainSelection(adServerUrl));
+        Add("GunSelection", () => GunSelection(adServerUrl));
+        Add("GamePlay", () => GamePlay(adServerUrl));
         Add("AdTest", () => AdTest(adServerUrl));
     }
 
@@ -62,6 +63,18 @@ public static class Scenes
     }
 
     static T C<T>(this GameObject g) => g.GetComponent<T>();
+
+    // A button wired by pointer triggers: down runs on press, up on release.
+    static void Press(this GameObject g, Action down, Action up)
+    {
+        var t = g.AddComponent<EventTrigger>();
+        foreach (var (id, call) in new[] { (EventTriggerType.PointerDown, down), (EventTriggerType.PointerUp, up) })
+        {
+            var e = new EventTrigger.Entry { eventID = id };
+            e.callback.AddListener(() => call());
+            t.triggers.Add(e);
+        }
+    }
 
     static GameObject Btn(string name, Transform parent, Action onClick)
     {
@@ -109,7 +122,7 @@ public static class Scenes
 
     static void DataHolder() => Obj("DataHolder", null, typeof(DataHolderScript));
 
-    // The ad SDK's object: placements 0 = AdTest, 1 = gun shop next, 2 = pause.
+    // The ad SDK's object, in every scene (it keeps itself across loads): placements 0 = AdTest, 1 = gun shop next, 2 = pause.
     static void AdObjects(string url)
     {
         var g = Obj("ObveRiaListener", null, typeof(ObveRia), typeof(ObveRiaListener), typeof(NetworkLayer));
@@ -159,8 +172,9 @@ public static class Scenes
         mm.LoadingFiller.fillAmount = 0;
     }
 
-    static void MainSelection()
+    static void MainSelection(string url)
     {
+        AdObjects(url);
         var ls = Obj("LevelSelection", null, typeof(AudioSource), typeof(LevelSelectionManager)).C<LevelSelectionManager>();
         ls._audioClip = new[] { Clip("click", 0.2f) };
         var canvas = Obj("SelectionCanvas", null, typeof(Canvas)).transform;
@@ -177,9 +191,10 @@ public static class Scenes
         ls.LoadingDialog = Obj("LoadingDialog", canvas).Off().transform;
     }
 
-    static void GunSelection()
+    static void GunSelection(string url)
     {
         DataHolder();
+        AdObjects(url);
         var rm = Obj("RefreshMgr", null, typeof(RefreshMgr)).C<RefreshMgr>();
         (rm.resetTimesDay, rm.refreshTimeMinutes, rm.totalTimes) = (1, 5, 3);
         var gs = Obj("GunSelection", null, typeof(AudioSource), typeof(GunSelection)).C<GunSelection>();
@@ -226,11 +241,12 @@ public static class Scenes
         Btn("BtnRestore", canvas, t.Restore);
     }
 
-    static void GamePlay()
+    static void GamePlay(string url)
     {
         // Made first, so its Start switches the gameplay objects off before theirs run.
         var intro = Obj("IntroAnimation", null, typeof(IntroAnimation)).C<IntroAnimation>();
         DataHolder();
+        AdObjects(url);
         Vector3 o = Origin;
         GameObject Root(string name, float x = 0, float z = 0, params Type[] cs) => Obj(name, null, cs).At(o.x + x, o.y, o.z + z);
 
@@ -283,7 +299,7 @@ public static class Scenes
         Btn("BtnFire", shooting.transform, null);
         Btn("BtnSwitchWeapon", shooting.transform, Virtual("SwitchWeapon"));
 
-        // The helicopter: kinematic until boarded; its trigger child (Heli) has the camera target as child 0.
+        // The helicopter: kinematic until boarded; its trigger child (Heli) has the camera target as child 0, on its axis.
         var heli = Root("Helicopter", -30, 0, typeof(Rigidbody), typeof(HeliController), typeof(AudioSource), typeof(FireChecker));
         heli.transform.rotation = Quaternion.Euler(0, -90, 0);
         heli.C<Rigidbody>().isKinematic = true;
@@ -292,7 +308,7 @@ public static class Scenes
         var heliTrigger = Obj("HeliTrigger", heli.transform, typeof(Heli), typeof(HeliCopterRotator));
         heliTrigger.C<HeliCopterRotator>().enabled = false;
         heliTrigger.Box<BoxCollider>(new Vector3(0, 2, 0), new Vector3(8, 4, 8), true);
-        Obj("HeliCamTarget", heliTrigger.transform).At(0, 3, -10);
+        Obj("HeliCamTarget", heliTrigger.transform).At(0, 3, 0);
         var bullets = Obj("HeliBullets", null);
         for (int i = 1; i <= 2; i++)
         {
@@ -365,6 +381,9 @@ public static class Scenes
             c.bulletsClip = c.weaponsList[0].GetComponent<WeaponStats>().bulletSFX;
         }
         var player0 = players.transform.GetChild(0);
+        var fly = player0.GetComponent<PlayerController>();
+        btnFlyUp.Press(() => fly.upFlyTrue(true), () => fly.upFlyTrue(false));
+        btnFlyDown.Press(() => fly.downFlyTrue(true), () => fly.downFlyTrue(false));
 
         // Minimap.
         var map = Obj("MiniMapCanvas", null, typeof(Canvas), typeof(MapCanvasController)).C<MapCanvasController>();

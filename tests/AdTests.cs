@@ -140,10 +140,10 @@ public class AdTests : GameTest
         Assert.Equal(last + 1, Count(CAAdnetworkUtils.requests, STARTAPPINTERSTITIAL));
         Engine.Run(0.1f);
         Assert.False(Net(STARTAPPINTERSTITIAL).isFailOver);
+        int stats = Server.StatsBodies.Count;
         Native("AdDidFail", "Fullscreen");
         Native("onAppLovinEventReceived", "LOADINTERFAILED");
         Native("failedLoadAd", "no fill");
-        int stats = Server.StatsBodies.Count;
         ObveRia.Instance.ShowInterstitial(0);
         Engine.Run(0.5f);
         Assert.Equal(stats + 1, Server.StatsBodies.Count); // only the failover's failure sends the stats

@@ -22,6 +22,7 @@ static class Play
         Engine.Step();
         Made("IntroAnimation").GetComponent<IntroAnimation>().Skip();
         Engine.Run(0.5f);
+        Engine.Click(Made("BtnInstructionOK"));
     }
 
     // The phone rings as GameManager's timer makes it and is answered; the call lasts 4 s.
@@ -144,7 +145,6 @@ public class GamePlayTests : GameTest
     public void Job13_InstructionOkHidesPanelStartsMusicAndShowsMissionTextFiveSeconds()
     {
         Play.Start();
-        Engine.Click(Find("BtnInstructionOK"));
         Assert.False(On("LandingInstructionPanel"));
         Assert.True(On("GamePlayBg") && On("MissionCalText") && Find<Canvas>("Canvas").enabled);
         Assert.Same(Play.UI.clickSound, Play.UI.myAudio.lastPlayed);
@@ -335,6 +335,21 @@ public class GamePlayTests : GameTest
         Assert.Equal(0, Play.GM.playerHealth);
         Engine.Run(0.25f);
         Assert.True(On("LoseScreen"));
+    }
+
+    [Fact]
+    public void Rule_ButtonsUnderTheCanvasTakeNoClickDuringTheIntroAndPauseShowsAdOnAndroid()
+    {
+        Application.platform = RuntimePlatform.Android;
+        Load("GamePlay");
+        Engine.Click(Find("BtnPause"));
+        Assert.False(Play.GM.gamePaused);
+        Assert.Contains("BtnPause can't be clicked now", Log.ToString());
+        Play.Made("IntroAnimation").GetComponent<IntroAnimation>().Skip();
+        Engine.Click(Find("BtnInstructionOK"));
+        Engine.Click(Find("BtnPause"));
+        Assert.True(Play.GM.gamePaused);
+        Assert.False(ObveRia.Instance.getMediationManager().scenesArray[2].interstitialAndVideoDetails.IsFirst);
     }
 
     [Fact]

@@ -20,7 +20,6 @@ public class GunShopTests : GameTest
     static bool GunShopAdShown(bool adsRemoved)
     {
         PlayerPrefs.SetInt("real.gangster.crime_rds", adsRemoved ? 1 : 0);
-        Load("Menu");
         Load("GunSelection");
         Application.platform = RuntimePlatform.Android;
         Engine.Click(Shop.btnNext);

@@ -67,6 +67,7 @@ public class WorldTests : GameTest
         Assert.Same(Play.Made("HeliTrigger").transform, Find<MapCanvasController>("MiniMapCanvas").playerTransform);
         Assert.Equal(Play.At(-30, 10, 0), heli.transform.position);
         Engine.Run(1.6f);
+        Assert.Equal(Play.At(-30, 13, 0), Play.Made("HeliCamTarget").transform.position);
         Assert.False(On("FadeOutScreen"));
         Engine.Click(Find("BtnHeliLand"));
         Engine.Run(1.55f);
@@ -121,11 +122,14 @@ public class WorldTests : GameTest
         Engine.Step();
         float hover = t.position.y;
         Assert.True(hover > Scenes.Origin.y + 1);
-        Pc.upFlyTrue(true);
+        Engine.Press(Find("BtnFlyUp"), true);
         Engine.Run(0.5f);
-        Pc.upFlyTrue(false);
-        Assert.True(t.position.y > hover + 0.5f);
-        Pc.downFlyTrue(true);
+        Engine.Press(Find("BtnFlyUp"), false);
+        float top = t.position.y;
+        Assert.True(top > hover + 0.5f);
+        Engine.Run(0.5f);
+        Assert.Equal(top, t.position.y);
+        Engine.Press(Find("BtnFlyDown"), true);
         Engine.Run(1.5f);
         Assert.False(Pc.isManFLy || Pc.btnFlyup.activeSelf || Pc.jetPack.activeSelf);
         Assert.True(Pc.btnPunch.activeSelf && Find("CamersScript").GetComponent<PlayerCamera>().enabled);

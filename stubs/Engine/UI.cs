@@ -12,17 +12,33 @@ namespace UnityEngine
 
     public static partial class Engine
     {
-        // Like a tap: a button that is inactive or disabled takes no click.
+        // Like a tap: a button that is inactive, disabled or under a disabled canvas takes no click.
         public static void Click(GameObject button)
         {
             var b = button.GetComponent<Button>();
-            if (!button.activeInHierarchy || !b.enabled)
-            {
-                Debug.LogWarning($"{button.name} can't be clicked now");
+            if (!Reachable(button) || !b.enabled)
                 return;
-            }
             EventSystem.current.currentSelectedGameObject = button;
             b.onClick.Invoke();
+        }
+
+        // A touch pressed on (down) or lifted from a button's pointer triggers.
+        public static void Press(GameObject button, bool down)
+        {
+            if (!Reachable(button))
+                return;
+            foreach (var t in button.GetComponents<EventTrigger>())
+                if (down) t.OnPointerDown(new PointerEventData(EventSystem.current));
+                else t.OnPointerUp(new PointerEventData(EventSystem.current));
+        }
+
+        static bool Reachable(GameObject button)
+        {
+            var canvas = button.GetComponentInParent<Canvas>();
+            if (button.activeInHierarchy && (canvas == null || canvas.enabled))
+                return true;
+            Debug.LogWarning($"{button.name} can't be clicked now");
+            return false;
         }
     }
 }
@@ -81,9 +97,25 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem) { }
     }
 
+    public enum EventTriggerType { PointerDown, PointerUp }
+
+    // Runs the handlers a scene wires to each pointer event.
     public class EventTrigger : MonoBehaviour
     {
-        public virtual void OnPointerDown(PointerEventData eventData) { }
-        public virtual void OnPointerUp(PointerEventData eventData) { }
+        public class Entry
+        {
+            public EventTriggerType eventID;
+            public Events.UnityEvent callback = new();
+        }
+
+        public List<Entry> triggers = new();
+        public virtual void OnPointerDown(PointerEventData eventData) => Run(EventTriggerType.PointerDown);
+        public virtual void OnPointerUp(PointerEventData eventData) => Run(EventTriggerType.PointerUp);
+
+        void Run(EventTriggerType id)
+        {
+            foreach (var e in triggers)
+                if (e.eventID == id) e.callback.Invoke();
+        }
     }
 }
