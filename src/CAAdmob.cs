@@ -32,4 +32,9 @@ public class CAAdmob {
 	public void setUserConsent(bool consent) {
 		userConsent = consent;
 	}
+
+	// Read into every AdMob request.
+	public bool getUserConsent() {
+		return userConsent;
+	}
 }

@@ -29,7 +29,11 @@ public class CAAdmobNative : AdNetwork {
 
 
 	public override void requestAd(PlaceholderName placeholder = PlaceholderName.None) {
-
+		beginRequest();
+		NativeAdLoader loader = new NativeAdLoader(TemplateId);
+		loader.Loaded += HandleNativeAdLoaded;
+		loader.Failed += HandleNativeAdFailedToLoad;
+		loader.LoadAd(new AdRequest(CAAdmob.Instance.getUserConsent()));
 	}
 
 
@@ -42,6 +46,18 @@ public class CAAdmobNative : AdNetwork {
 
 
 	#region Native Ad callbacks
+
+	public void HandleNativeAdLoaded(object sender, System.EventArgs args)
+	{
+		ObveRia.Instance.getMediationManager().changeAdNetworkLoadState(networkName, RequestState.Completed);
+		ObveRia.Instance.onAdLoadSuccess(networkName, format);
+	}
+
+	public void HandleNativeAdFailedToLoad(object sender, System.EventArgs args)
+	{
+		ObveRia.Instance.getMediationManager().changeAdNetworkLoadState(networkName, RequestState.Failed);
+		ObveRia.Instance.onAdLoadFailed(networkName, format);
+	}
 
 	public void HandleNativeAdWillLogImpression()
 	{

@@ -110,7 +110,7 @@ public static class Scenes
     static void DataHolder() => Obj("DataHolder", null, typeof(DataHolderScript));
 
     // The ad SDK's object: placements 0 = AdTest, 1 = gun shop next, 2 = pause.
-    static void AdObjects(string url)
+    static ObveRia AdObjects(string url)
     {
         var g = Obj("ObveRiaListener", null, typeof(ObveRia), typeof(ObveRiaListener), typeof(NetworkLayer));
         g.C<NetworkLayer>().serverUrl = url;
@@ -125,6 +125,7 @@ public static class Scenes
             Placement(PlaceholderName.Pause, false, AdNetworkNameInterstitial.ADCOLONY, AdNetworkNameInterstitial.STARTAPPINTERSTITIAL),
         };
         Obj("InAppController", null, typeof(GSF_InAppController));
+        return o;
     }
 
     static CAScene Placement(PlaceholderName name, bool banner, params AdNetworkNameInterstitial[] list)
@@ -215,7 +216,10 @@ public static class Scenes
 
     static void AdTest(string url)
     {
-        AdObjects(url);
+        // Unlike the Menu's: each placement's own list, no consent, pause skips its first show, a native ad.
+        var o = AdObjects(url);
+        (o.isRTB, o.userConsent, o.scenes[2].interstitialAndVideoDetails.skipFirst) = (false, false, true);
+        o.scenes[0].nativeDetails = new CANativeDetails { enabled = true, adType = AdNetworkName.ADMOBNATIVE };
         var t = Obj("AdTest", null, typeof(AdTest)).C<AdTest>();
         var canvas = Obj("AdTestCanvas", null, typeof(Canvas)).transform;
         Btn("BtnShowAd0", canvas, () => t.ShowAd(0));

@@ -1,10 +1,59 @@
-// Stands in for the ad SDKs: the Google Mobile Ads and Unity Ads namespaces (names only), AdColony's
-// C# API, and the native plugins of AppLovin, StartApp, RevMob and ObveRia's own SDK. The native
-// plugins answer on later frames, one event a frame, by SendMessage to the listener object, with the
-// method names and arguments ObveRiaListener handles.
+// Stands in for the ad SDKs: Google Mobile Ads' request, banner view and native template loader
+// (their events come on the next frame), GoogleMobileAds.Common and Unity Ads (names only),
+// AdColony's C# API, and the native plugins of AppLovin, StartApp, RevMob and ObveRia's own SDK. The
+// native plugins answer on later frames, one event a frame, by SendMessage to the listener object,
+// with the method names and arguments ObveRiaListener handles.
 using UnityEngine;
 
-namespace GoogleMobileAds.Api { public class AdRequest { } }
+namespace GoogleMobileAds.Api
+{
+    public class AdRequest(bool consent)
+    {
+        internal readonly bool Consent = consent;
+    }
+
+    // Shown, it opens; hidden, it closes. Leaving the app through it takes a user's tap, which
+    // nothing here makes, so that event keeps no handlers.
+    public class BannerView(string adUnitId, Enum size, Enum position)
+    {
+        public event EventHandler Loaded, Opened, Closed;
+        public event EventHandler LeftApplication { add { } remove { } }
+
+        public void LoadAd(AdRequest request)
+        {
+            Debug.Log($"AdMob: banner {adUnitId} requested, {size} at {position}, consent {request.Consent}");
+            Later("loaded", Loaded);
+        }
+
+        public void Show() => Later("shown", Opened);
+
+        public void Hide() => Later("hidden", Closed);
+
+        void Later(string what, EventHandler e) => Engine.Post(() =>
+        {
+            Debug.Log($"AdMob: banner {adUnitId} {what}");
+            e?.Invoke(this, EventArgs.Empty);
+        });
+    }
+
+    // Loads an ad of one native template; the load fails while NoFill is set (only tests set it).
+    public class NativeAdLoader(string templateId)
+    {
+        public static bool NoFill;
+
+        public event EventHandler Loaded, Failed;
+
+        public void LoadAd(AdRequest request)
+        {
+            Debug.Log($"AdMob: native template {templateId} requested, consent {request.Consent}");
+            Engine.Post(() =>
+            {
+                Debug.Log($"AdMob: native template {templateId} " + (NoFill ? "failed" : "loaded"));
+                (NoFill ? Failed : Loaded)?.Invoke(this, EventArgs.Empty);
+            });
+        }
+    }
+}
 
 namespace GoogleMobileAds.Common { public class Utils { } }
 

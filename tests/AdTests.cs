@@ -1,6 +1,7 @@
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -12,6 +13,7 @@ public class AdTests : GameTest
     public AdTests()
     {
         typeof(CAAdColonyManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        NativeAdLoader.NoFill = false;
     }
 
     static MediationManager Mm => ObveRia.Instance.getMediationManager();
@@ -19,6 +21,7 @@ public class AdTests : GameTest
     static int Count(Dictionary<AdNetworkName, int> counts, AdNetworkName n) => counts.GetValueOrDefault(n);
     static void Native(string method, string arg = null) => Find("ObveRiaListener").SendMessage(method, arg);
     static int[] Ids(Array list) => list.Cast<int>().ToArray();
+    static void Rtb(ObveRia o) => o.isRTB = true;
 
     // The settings are applied between the scene's Awake and ObveRia's Start, as a scene file sets them.
     static void LoadAdTest(Action<ObveRia> settings = null)
@@ -35,8 +38,8 @@ public class AdTests : GameTest
         LoadAdTest();
         var net = Net(REVMOBFULLSCREEN);
         int shown = Count(CAAdnetworkUtils.impressions, REVMOBFULLSCREEN);
-        Engine.Click(Find("BtnShowAd0"));
-        Assert.Equal(0, net.shownForSceneIndex);
+        Engine.Click(Find("BtnShowAd1"));
+        Assert.Equal(1, net.shownForSceneIndex);
         Engine.Step();
         Assert.Equal(shown + 1, Count(CAAdnetworkUtils.impressions, REVMOBFULLSCREEN));
         Assert.Equal(Idle, net.isAdLoaded);
@@ -46,12 +49,21 @@ public class AdTests : GameTest
     }
 
     [Fact]
-    public void Job25_AdTestBannerShowsAndHidesAndUnpaidStoreChangesNothing()
+    public void Job25_AdTestBannerShowsOnceWithItsImpressionAndHidesAndUnpaidStoreChangesNothing()
     {
         LoadAdTest();
-        Engine.Click(Find("BtnShowBanner"));
-        Assert.Equal(0, Net(ADMOBBANNER).shownForSceneIndex);
+        int shown = Count(CAAdnetworkUtils.impressions, ADMOBBANNER);
+        for (int i = 0; i < 2; i++)
+        {
+            Engine.Click(Find("BtnShowBanner"));
+            Engine.Step();
+        }
+        Assert.Single(Log.ToString().Split('\n'), line => line.StartsWith("AdMob: banner admob-banner requested, Banner at Bottom, consent False"));
+        Assert.Contains("AdMob: banner admob-banner shown", Log.ToString());
+        Assert.Equal(shown + 1, Count(CAAdnetworkUtils.impressions, ADMOBBANNER));
         Engine.Click(Find("BtnHideBanner"));
+        Engine.Step();
+        Assert.Contains("AdMob: banner admob-banner hidden", Log.ToString());
         Assert.Equal(-1, Net(ADMOBBANNER).shownForSceneIndex);
         Engine.Click(Find("BtnRemoveAds"));
         Engine.Click(Find("BtnRestore"));
@@ -70,13 +82,13 @@ public class AdTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("real.gangster.crime_rds"));
         Assert.True(Mm.isHideAds);
         Engine.Click(Find("BtnShowBanner"));
-        Assert.Equal(-1, Net(ADMOBBANNER).shownForSceneIndex);
+        Assert.DoesNotContain("AdMob: banner", Log.ToString());
     }
 
     [Fact]
     public void Job26_MediationStartWithRtbInitializesEveryNetworkRequestsInterstitialsAndFetchesSceneLists()
     {
-        LoadAdTest();
+        LoadAdTest(Rtb);
         for (var n = OBVERIA; n <= ADCOLONYREWARDEDVIDEO; n++)
             Assert.True(Net(n).isInitialized, n.ToString());
         Assert.All(new[] { APPLOVININTERSTITIAL, STARTAPPINTERSTITIAL, REVMOBFULLSCREEN, ADCOLONY }, n => Assert.Equal(Completed, Net(n).isAdLoaded));
@@ -88,8 +100,8 @@ public class AdTests : GameTest
     [Fact]
     public void Job26_MediationStartWithoutRtbBuildsTheTableFromTheScenes()
     {
-        LoadAdTest(o => o.isRTB = false);
-        Assert.Equal(new[] { OBVERIA, APPLOVININTERSTITIAL, APPLOVINREWARDEDVIDEO, STARTAPPINTERSTITIAL, REVMOBFULLSCREEN, ADCOLONY, ADCOLONYREWARDEDVIDEO, ADMOBBANNER },
+        LoadAdTest();
+        Assert.Equal(new[] { OBVERIA, APPLOVININTERSTITIAL, APPLOVINREWARDEDVIDEO, STARTAPPINTERSTITIAL, REVMOBFULLSCREEN, ADCOLONY, ADCOLONYREWARDEDVIDEO, ADMOBBANNER, ADMOBNATIVE },
             Mm.adNetworksObjHashTable.Keys.Cast<AdNetworkName>().Order());
         Assert.True(Net(OBVERIA).isInitialized);
         Assert.Equal(Completed, Net(APPLOVININTERSTITIAL).isAdLoaded);
@@ -102,7 +114,7 @@ public class AdTests : GameTest
         LoadAdTest();
         int req = Count(CAAdnetworkUtils.requests, REVMOBFULLSCREEN), next = Count(CAAdnetworkUtils.requests, APPLOVININTERSTITIAL);
         int imp = Count(CAAdnetworkUtils.impressions, REVMOBFULLSCREEN), clk = Count(CAAdnetworkUtils.clicks, REVMOBFULLSCREEN);
-        ObveRia.Instance.ShowInterstitial(0);
+        ObveRia.Instance.ShowInterstitial(1);
         Engine.Step();
         Native("UserClickedInTheAd", "Fullscreen");
         Assert.Equal(req + 1, Count(CAAdnetworkUtils.requests, REVMOBFULLSCREEN));
@@ -117,7 +129,7 @@ public class AdTests : GameTest
         LoadAdTest();
         Native("AdDidFail", "Fullscreen");
         int shown = Count(CAAdnetworkUtils.impressions, APPLOVININTERSTITIAL);
-        ObveRia.Instance.ShowInterstitial(0);
+        ObveRia.Instance.ShowInterstitial(1);
         var failed = Net(REVMOBFULLSCREEN);
         Assert.Equal(-1, failed.shownForSceneIndex);
         Engine.Step();
@@ -128,7 +140,7 @@ public class AdTests : GameTest
     [Fact]
     public void Rule_SkipFirstSkipsTheSessionsFirstShowAndFailoverIsMarkedOnTheLast()
     {
-        LoadAdTest();
+        LoadAdTest(Rtb);
         Mm.scenesArray[0].interstitialAndVideoDetails.skipFirst = true;
         int req = Count(CAAdnetworkUtils.requests, REVMOBFULLSCREEN), last = Count(CAAdnetworkUtils.requests, STARTAPPINTERSTITIAL);
         ObveRia.Instance.ShowInterstitial(0);
@@ -152,7 +164,7 @@ public class AdTests : GameTest
     [Fact]
     public void Job28_NativeCallbacksChangeTheirNetworksState()
     {
-        LoadAdTest();
+        LoadAdTest(Rtb);
         Native("onAppLovinEventReceived", "LOADINTERFAILED");
         Native("onAppLovinEventReceived", "LOADEDREWARDED");
         Native("failedLoadAd", "no fill");
@@ -193,7 +205,7 @@ public class AdTests : GameTest
     [Fact]
     public void Job29_RtbCompletedReplyReplacesRewardedListSavesTokenAndLoadsIt()
     {
-        LoadAdTest();
+        LoadAdTest(Rtb);
         string token = PlayerPrefs.GetString("sessionToken");
         RTBNetworkManager.Instance.SendPostRequest(AdFormat.REWARDED, 0, PlaceholderName.AdTest);
         Engine.Run(1);
@@ -238,21 +250,26 @@ public class AdTests : GameTest
     [Fact]
     public void Job30_AdColonyStartsWithConsentAndBothZonesInitializeAndAdmobGetsConsent()
     {
-        LoadAdTest(o => o.userConsent = false);
+        LoadAdTest();
         Assert.Contains("AdColony: configure app-adcolony zones vz-interstitial,vz-rewarded consent 0", Log.ToString());
         Assert.True(Net(ADCOLONY).isInitialized && Net(ADCOLONYREWARDEDVIDEO).isInitialized);
         Assert.Equal(Completed, Net(ADCOLONY).isAdLoaded);
-        Assert.False((bool)typeof(CAAdmob).GetField("userConsent", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(CAAdmob.Instance));
+        Assert.False(CAAdmob.Instance.getUserConsent());
     }
 
     [Fact]
-    public void Job30_AdmobNativeAdIsAvailableWhileLoadedUntilOneGuiPass()
+    public void Job30_AdmobNativeAdLoadsThroughTheLoaderAndIsAvailableUntilOneGuiPass()
     {
-        LoadAdTest(o => o.scenes[0].nativeDetails = new CANativeDetails { enabled = true, adType = ADMOBNATIVE });
+        LoadAdTest();
         var native = Net(ADMOBNATIVE);
         Mm.configureAdmobNativeAd(0, Find("AdTest"), "image1.png", "image2.png");
-        Assert.False(native.isAdAvailable());
-        Mm.changeAdNetworkLoadState(ADMOBNATIVE, Completed);
+        NativeAdLoader.NoFill = true;
+        native.requestAd();
+        Engine.Step();
+        Assert.Equal(Failed, native.isAdLoaded);
+        NativeAdLoader.NoFill = false;
+        native.requestAd();
+        Engine.Step();
         Assert.True(native.isAdAvailable());
         Mm.onGUIForNativeAd(0);
         Assert.False(native.isAdAvailable());
