@@ -207,7 +207,7 @@ public class UIManager : MonoBehaviour
         CytarenSdk.Instance.ShowInterstitial();
         myAudio.PlayOneShot(clickSound);
         GameManager.instance.gameOver = false;
-        // With the try flag at 1, the current gun's Gun key is set to 0 and the try count cleared.
+        // With the try flag at 1, the current gun's Gun key is set to 0 and the try count and flag cleared.
         // Holder entries are compared with CurentGun minus 1, so CurentGun 3 matches entry 2.
         if (PlayerPrefs.GetInt("IsHaveTry", 0) == 1)
         {
