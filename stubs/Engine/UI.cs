@@ -16,7 +16,7 @@ namespace UnityEngine
         public static void Click(GameObject button)
         {
             var b = button.GetComponent<Button>();
-            if (!Reachable(button) || !b.enabled)
+            if (!Reachable(button, b.enabled))
                 return;
             EventSystem.current.currentSelectedGameObject = button;
             b.onClick.Invoke();
@@ -32,10 +32,10 @@ namespace UnityEngine
                 else t.OnPointerUp(new PointerEventData(EventSystem.current));
         }
 
-        static bool Reachable(GameObject button)
+        static bool Reachable(GameObject button, bool enabled = true)
         {
             var canvas = button.GetComponentInParent<Canvas>();
-            if (button.activeInHierarchy && (canvas == null || canvas.enabled))
+            if (enabled && button.activeInHierarchy && (canvas == null || canvas.enabled))
                 return true;
             Debug.LogWarning($"{button.name} can't be clicked now");
             return false;
