@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 using GoogleMobileAds;
@@ -27,6 +28,11 @@ public class CAAdmobNative : AdNetwork {
 		this.image2 = image2;
 	}
 
+
+	public override IEnumerator initialize(string listenerObjectName, string deviceId, bool consent) {
+		ObveRia.Instance.onAdNetworkInitialized(networkName, true, true);
+		yield break;
+	}
 
 	public override void requestAd(PlaceholderName placeholder = PlaceholderName.None) {
 		beginRequest();

@@ -258,21 +258,20 @@ public class AdTests : GameTest
     }
 
     [Fact]
-    public void Job30_AdmobNativeAdLoadsThroughTheLoaderAndIsAvailableUntilOneGuiPass()
+    public void Job30_AdmobNativeAdLoadsWhenMediationStartsAndIsAvailableUntilOneGuiPass()
     {
         LoadAdTest();
         var native = Net(ADMOBNATIVE);
+        Assert.True(native.isInitialized);
+        Assert.True(native.isAdAvailable());
+        Assert.Contains("onAdLoadSuccess: ADMOBNATIVE", Log.ToString());
         Mm.configureAdmobNativeAd(0, Find("AdTest"), "image1.png", "image2.png");
+        Mm.onGUIForNativeAd(0);
+        Assert.False(native.isAdAvailable());
         NativeAdLoader.NoFill = true;
         native.requestAd();
         Engine.Step();
         Assert.Equal(Failed, native.isAdLoaded);
-        NativeAdLoader.NoFill = false;
-        native.requestAd();
-        Engine.Step();
-        Assert.True(native.isAdAvailable());
-        Mm.onGUIForNativeAd(0);
-        Assert.False(native.isAdAvailable());
     }
 
     [Fact]
