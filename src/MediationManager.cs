@@ -770,8 +770,11 @@ public class MediationManager   {
 
 	private void saveAdNetworkClick(AdNetworkName type, AdFormat format)
 	{
-		// Needs a valid shownForSceneIndex. Clicks are always saved with the session flag true.
+		// Clicks are always saved with the session flag true. A click after the first one has no
+		// scene binding left, so it is not saved again.
 		AdNetwork adNetwork = (AdNetwork) this.adNetworksObjHashTable[type];
+		if (adNetwork.shownForSceneIndex < 0)
+			return;
 
 		//SEND CLICK TO OBVERIA
 		CAScene scene = this.scenesArray [adNetwork.shownForSceneIndex];

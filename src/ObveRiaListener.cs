@@ -407,12 +407,10 @@ public class ObveRiaListener : MonoBehaviour {
     }
 
     /// <summary>
-    /// Closing reports completion before the close, so a video that was both completed and closed
-    /// reports completion twice.
+    /// Closing reports only the close; completion comes from didCompleteRewardedVideoEvent alone.
     /// </summary>
     public void didCloseRewardedVideoEvent(string location)
     {
-        ObveRia.Instance.onRewardedVideoAdCompleted(AdNetworkName.OBVERIAREWARDEDVIDEO); //central listener
         ObveRia.Instance.onAdClosed(AdNetworkName.OBVERIAREWARDEDVIDEO, AdFormat.REWARDED); //central listener
 
     }

@@ -103,6 +103,12 @@ public class RTBNetworkManager
         string compressedJson = CAAdnetworkUtils.CompressJson(strJson.ToString());
 
         WWW www = NetworkCall(3, compressedJson);
+        // Without a NetworkLayer in the scene nothing is sent, and the request counts as failed.
+        if (www == null)
+        {
+            RTBManager.Instance.onRequestFailed(requestedAdType, sceneIndex);
+            yield break;
+        }
 
         // The timeout adds up frame time. At 60 fps it gives up after about 181 frames, once the
         // total passes 3 seconds.
@@ -132,6 +138,7 @@ public class RTBNetworkManager
         }
 
         string responseString = getResponseString(www);
+        www.Dispose();
 
         // The reply counts as success only when its message contains "completed"; any other reply
         // is reported as a failed request.

@@ -117,6 +117,8 @@ public class AdTests : GameTest
         ObveRia.Instance.ShowInterstitial(1);
         Engine.Step();
         Native("UserClickedInTheAd", "Fullscreen");
+        Native("UserClickedInTheAd", "Fullscreen"); // a second click on the same ad is not saved again
+        Assert.DoesNotContain("ERROR", Log.ToString());
         Assert.Equal(req + 1, Count(CAAdnetworkUtils.requests, REVMOBFULLSCREEN));
         Assert.Equal(next, Count(CAAdnetworkUtils.requests, APPLOVININTERSTITIAL));
         Assert.Equal(imp + 1, Count(CAAdnetworkUtils.impressions, REVMOBFULLSCREEN));
@@ -183,6 +185,10 @@ public class AdTests : GameTest
         Native("onAppLovinEventReceived", "SOMETHINGELSE");
         Native("AdDidReceive", "Banner");
         Assert.Equal(before, State());
+        Native("didCloseRewardedVideoEvent", "AdTest"); // closed early: no completion
+        Assert.DoesNotContain("onRewardedVideoAdCompleted: OBVERIAREWARDEDVIDEO", Log.ToString());
+        Native("didCompleteRewardedVideoEvent", "{\"reward\":\"10\"}");
+        Assert.Contains("onRewardedVideoAdCompleted: OBVERIAREWARDEDVIDEO", Log.ToString());
     }
 
     [Fact]
@@ -245,6 +251,9 @@ public class AdTests : GameTest
         Assert.Equal(Completed, rewarded.isAdLoaded);
         Assert.Equal(new[] { 4, 10 }, Ids(Mm.scenesArray[0].rewardedVideoDetails.networkList));
         Assert.Equal(token, PlayerPrefs.GetString("sessionToken"));
+        UnityEngine.Object.Destroy(layer); // no network layer left: the request fails at once
+        Fetch(0.1f);
+        Assert.Equal(Completed, rewarded.isAdLoaded);
     }
 
     [Fact]
