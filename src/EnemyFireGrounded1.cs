@@ -87,9 +87,9 @@ public class EnemyFireGrounded1 : MonoBehaviour {
 		}
 		if (!dead) {
 			playerPos = target.position - transform.position;
-			// sqrMagnitude is squared distance, so maxRange is squared too: 200 means about 14.1
-			// units.
-			if (playerPos.sqrMagnitude < maxRange) {
+			// sqrMagnitude is squared distance, so it is compared with maxRange squared: 200 means
+			// 200 units.
+			if (playerPos.sqrMagnitude < maxRange * maxRange) {
 				isInRange = true;
 			} else {
 				isInRange = false;
@@ -112,9 +112,9 @@ public class EnemyFireGrounded1 : MonoBehaviour {
 			bullet.transform.LookAt (target);
 			bulletSpawnLocation.eulerAngles = new Vector3 (0, bulletSpawnLocation.eulerAngles.y, 0);
 
-			// The timer is set to now and then fireRate is added, so shots are 2 * fireRate apart.
-			// With fireRate 5, a shot at t=10 sets 15 and the next fires after t=20.
-			if (Time.time > nextFireTime + fireRate) 
+			// The timer is set to now and then fireRate is added, so shots are fireRate apart.
+			// With fireRate 5, a shot at t=10 sets 15 and the next fires after t=15.
+			if (Time.time > nextFireTime) 
 			{
 				nextFireTime = Time.time;
 				Instantiate (bullet, bulletSpawnLocation.position, bulletSpawnLocation.rotation);
@@ -131,9 +131,9 @@ public class EnemyFireGrounded1 : MonoBehaviour {
 					}
 				nextFireTime += fireRate;
 			}
-				// Same doubled spacing as the shots, timed separately, so the sound may not line
-				// up with a shot.
-				if (Time.time > nextFireTimeSound + fireRateSound) 
+				// Same spacing as the shots, timed separately, so the sound may not line up with a
+				// shot.
+				if (Time.time > nextFireTimeSound) 
 				{
 					nextFireTimeSound = Time.time;
 					if (audioSource) 
@@ -229,9 +229,10 @@ public class EnemyFireGrounded1 : MonoBehaviour {
 			Invoke ("Reloading", reloadingTime);
 		} else{
 			// The roll hit a disabled action, so roll again. This repeats until an enabled action
-			// or an unhandled value comes up.
+			// or an unhandled value comes up, and the new roll alone schedules it.
 			if (randomAnim == 0 && !reLoad && anime && (hide || walk)) {
 				StartAnimation();
+				return;
 			}
 		}
 		if (hide && randomAnim == 1) {
@@ -239,6 +240,7 @@ public class EnemyFireGrounded1 : MonoBehaviour {
 		}else{
 			if (randomAnim == 1 && !hide && anime && (reLoad || walk)) {
 				StartAnimation ();
+				return;
 			}
 		}
 		if (walk && randomAnim == 2) {

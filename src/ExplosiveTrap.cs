@@ -53,7 +53,7 @@ public class ExplosiveTrap : MonoBehaviour
         }
 
         //blast
-        if (!dead && GetComponent<BoxCollider>().enabled == false)
+        if (!dead && GetComponent<BoxCollider>().enabled)
         {
             // Set first so the blast runs only once, because Update keeps running until the
             // delayed Destroy.

@@ -537,7 +537,7 @@ public class GameManager : MonoBehaviour
     {
         enemyCount++;
 
-        if (enemyCount >= 4 && levelNum == 0)
+        if (enemyCount == 4 && levelNum == 0)
         {
             print(levelNum);
             print(enemyCount);
@@ -568,7 +568,7 @@ public class GameManager : MonoBehaviour
         {
             killTheBoss();
         }
-        if (enemyCount >= 4 && levelNum == 9)
+        if (enemyCount == 4 && levelNum == 9)
         {
             StartCoroutine(IAmBoss());
         }
@@ -591,12 +591,12 @@ public class GameManager : MonoBehaviour
         {
             levelObjectives[0].SetActive(true); levelObjectives[1].SetActive(true); levelObjectives[2].SetActive(true);
         }
-        if( policeCarCount >= 6 && levelNum == 3)
+        if( policeCarCount == 6 && levelNum == 3)
         {
             StartCoroutine(uiManRef.GameOverUI(true, 2));
         }
 
-        if(policeCarCount >= 5 && levelNum == 4)
+        if(policeCarCount == 5 && levelNum == 4)
         {
             StartCoroutine(uiManRef.GameOverUI(true, 2));
         }
@@ -606,12 +606,12 @@ public class GameManager : MonoBehaviour
             DestoryMiltraybaseCamp();
         }
 
-        if(policeCarCount >= 4 && levelNum == 6)
+        if(policeCarCount == 4 && levelNum == 6)
         {
             StartCoroutine(uiManRef.GameOverUI(true, 2));
         }
 
-        if(policeCarCount >= 4 && levelNum == 7)
+        if(policeCarCount == 4 && levelNum == 7)
         {
             StartCoroutine(uiManRef.GameOverUI(true, 2));
         }

@@ -30,9 +30,8 @@ public class Gun : MonoBehaviour
         {
             if (Time.time > nextFireTime)
             {
-                // fireGunRate is seconds between shots, not shots per second: the default 10 gives
-                // one shot every 10 seconds.
-                nextFireTime = Time.time + fireGunRate;
+                // fireGunRate is shots per second: the default 10 gives a shot every 0.1 seconds.
+                nextFireTime = Time.time + 1f / fireGunRate;
                 Shoot();               
             }
         }

@@ -20,7 +20,7 @@ public class MainMenu : MonoBehaviour
 		{
 			if (instance == null)
 			{
-                instance = new MainMenu();
+                instance = FindObjectOfType<MainMenu>();
 			}
 			return instance;
 		}

@@ -210,11 +210,9 @@ public class PlayerController : MonoBehaviour
                 // Weapons 0–4 share the hitscan path; weapon 5 fires missiles below.
                 if (weaponCounter == 0 || weaponCounter == 1 || weaponCounter == 2 || weaponCounter == 3 || weaponCounter == 4 )
                 {
-                    // The gate needs Time.time to pass nextFireTime + fireRate, and nextFireTime
-                    // is stored as the shot time plus fireRate. So shots land two fireRate periods
-                    // apart: with fireRate 0.2, a shot at 1.0 stores 1.2 and the next shot waits
-                    // until after 1.4.
-                    if (Time.time > nextFireTime + fireRate)
+                    // nextFireTime is stored as the shot time plus fireRate, so shots land one
+                    // fireRate apart: with fireRate 0.2, a shot at 1.0 lets the next one go after 1.2.
+                    if (Time.time > nextFireTime)
                     {
                         nextFireTime = Time.time;
                         muzzleParticle.Play();
@@ -228,7 +226,7 @@ public class PlayerController : MonoBehaviour
 
                 if (weaponCounter == 5 )
                 {
-                    if (Time.time > nextFireTime + fireRate)
+                    if (Time.time > nextFireTime)
                     {
                         nextFireTime = Time.time;
                         StartCoroutine(bazookaMissileInstntitate());
@@ -247,8 +245,9 @@ public class PlayerController : MonoBehaviour
             else
             {
                 //end shooting control
-                if (anim.GetBool("Fire"))
+                if (anim.GetBool("Fire") || anim.GetBool("MiniGunFire"))
                 {
+                    anim.SetBool("Fire", false);
                     muzzleParticle.Stop();
                     bulletShellsParticle.Stop();
                     anim.SetBool("MiniGunFire", false);
@@ -325,9 +324,9 @@ public class PlayerController : MonoBehaviour
     void PlayBulletAudio()
     {
         // The same cadence rule as firing applies: with soundRate 0.2, a clip at 1.0 allows the
-        // next one only after 1.4. It is called every frame while fire is held, whether or not a
+        // next one after 1.2. It is called every frame while fire is held, whether or not a
         // shot went out.
-        if (Time.time > nextSoundTime + soundRate)
+        if (Time.time > nextSoundTime)
         {
             nextSoundTime = Time.time;
             myAudio.PlayOneShot(bulletsClip);
@@ -410,8 +409,8 @@ public class PlayerController : MonoBehaviour
     {
         Debug.DrawRay(playerCam.transform.position, playerCam.transform.forward * 1000, Color.red);
         RaycastHit hit;
-        // Unlike RaycastBullet, this has no try/catch and adds no Blast, so a collider hit on
-        // layers 10, 16, 17 or 19 must already carry the matching component.
+        // Unlike RaycastBullet, this has no try/catch, so a collider hit on layers 16, 17 or 19
+        // must already carry the matching component; layer 10 gets a Blast added as there.
         if (Physics.Raycast(playerCam.transform.position, playerCam.transform.forward, out hit))
         {
             int layer = hit.collider.gameObject.layer;
@@ -427,6 +426,8 @@ public class PlayerController : MonoBehaviour
                     break;
 
                 case 10:
+                    if (hit.collider.GetComponent<Blast>() == null)
+                        hit.collider.gameObject.AddComponent<Blast>();
                     hit.collider.GetComponent<Blast>().GetDamage(500f, hit.collider.gameObject);
                     break;
 
@@ -452,9 +453,9 @@ public class PlayerController : MonoBehaviour
         if (bodyEffect && firing)
         {
             if (rotateUpperBody)
-                uperBodyRotation = new Vector3(playerCam.transform.eulerAngles.x, dummyUperRotation.rotation.y, uperBodyRotation.z);
+                uperBodyRotation = new Vector3(playerCam.transform.eulerAngles.x, dummyUperRotation.eulerAngles.y, uperBodyRotation.z);
             else
-                uperBodyRotation = new Vector3(uperBodyRotation.x, dummyUperRotation.rotation.y, -playerCam.transform.eulerAngles.x);
+                uperBodyRotation = new Vector3(uperBodyRotation.x, dummyUperRotation.eulerAngles.y, -playerCam.transform.eulerAngles.x);
             playerUperBody.localEulerAngles = uperBodyRotation;
         }
     }

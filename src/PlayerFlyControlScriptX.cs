@@ -87,18 +87,22 @@ public class PlayerFlyControlScriptX : MonoBehaviour
 
 
 
-    // Update is called once per frame
+    // Update is called once per frame; a key press lasts one frame, so it is read here and kept
+    // for the next physics step.
+    void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Home) || Input.GetKeyDown(KeyCode.F))
+        {
+            homeKey = true;
+        }
+    }
+
     void FixedUpdate()
     {
         CheckGroundStatus();
 
         float pitch = Mathf.Abs(CnInputManager.GetAxis("VerticalJoystick"));  //this is the direction and magnitude of speed, how much forward thrust is being input?
 
-        if (Input.GetKeyDown(KeyCode.Home) || Input.GetKeyDown(KeyCode.F))
-        {
-            homeKey = true;
-        }
-        
 
         
         if (flying == 0)

@@ -96,9 +96,8 @@ public class RefreshMgr : MonoBehaviour {
 	public string GetCDTime()
 	{
 		TimeSpan ts = nextRefreshTime - DateTime.Now;
-		// Minutes and Seconds are components of the span, so hours are dropped: 1 h 15 min left
-		// shows "15:00".
-		return string.Format ("{0:D2}:{1:D2}", ts.Minutes, ts.Seconds);
+		// Whole minutes include the hours: 1 h 15 min left shows "75:00".
+		return string.Format ("{0:D2}:{1:D2}", (int)ts.TotalMinutes, ts.Seconds);
 	}
 
 }

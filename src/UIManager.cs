@@ -492,12 +492,12 @@ public class UIManager : MonoBehaviour
     public void DropCall()
     {
 
+        callInProgress = false;
         if (GameManager.instance.activePlayer.GetComponent<PlayerController>() != null)
         {
 
             GameManager.instance.activePlayer.GetComponent<Animator>().SetBool("AttendCall", false);
             GameManager.instance.activePlayer.GetComponent<Animator>().SetLayerWeight(3, 0f);
-            callInProgress = false;
             if (GameManager.instance.activePlayer.GetComponent<PlayerController>().shootModeStatus)
             {
                 shootingControlsBtn.SetActive(true);

@@ -29,6 +29,17 @@ public class VehiclePath : MonoBehaviour
         foreach (Transform child in this.transform)
         {
             this.nodeComponent = child.GetComponent<Node>();
+            if (!nodeComponent)
+            {
+                nodeComponent = child.gameObject.AddComponent<Node>();
+                nodeComponent.nodeColor = pathColor;
+                nodeComponent.parentPath = this.name;
+            }
+            else
+            {
+                nodeComponent.nodeColor = pathColor;
+                nodeComponent.parentPath = this.name;
+            }
             if (i == 1)
             {
                 nodeComponent.firistNode = true;
@@ -48,18 +59,6 @@ public class VehiclePath : MonoBehaviour
                 }
             }
 
-
-            if (!nodeComponent)
-            {
-                nodeComponent = child.gameObject.AddComponent<Node>();
-                nodeComponent.nodeColor = pathColor;
-                nodeComponent.parentPath = this.name;
-            }
-            else
-            {
-                nodeComponent.nodeColor = pathColor;
-                nodeComponent.parentPath = this.name;
-            }
 
             if (child.name != i.ToString())
             {

@@ -319,7 +319,7 @@ public static class Scenes
             var g = Obj("HeliGun" + i, heli.transform, typeof(AudioSource), typeof(Gun)).At(i == 1 ? -1.5f : 1.5f, 1, 0);
             var gun = g.C<Gun>();
             gun.enabled = false;
-            (gun.bullet, gun.BulletsParent, gun.bulletShootSound, gun.fireGunRate) = (heliBullet, bullets, Clip("heliGun", 0.2f), 0.2f);
+            (gun.bullet, gun.BulletsParent, gun.bulletShootSound, gun.fireGunRate) = (heliBullet, bullets, Clip("heliGun", 0.2f), 5f);
             gun.InstantiatePoint = Obj("GunPoint" + i, g.transform).At(0, 0, 6).transform;
             gun.muzzzleFlash = Obj("HeliMuzzle" + i, g.transform).Off();
             gun.GatlingGunRoller = Obj("GatlingRoller" + i, g.transform);
@@ -437,7 +437,7 @@ public static class Scenes
             Obj(name + "Model", g.transform);
             var e = g.C<EnemyFireGrounded1>();
             (e.bullet, e.gunSound, e.damageValue, e.target, e.blast, e.animLength) = (soldierBullet, Clip("soldierShot", 0.3f), 10, player0, blastFx, 3);
-            (e.ragdollDummy, e.reLoad, e.hide, e.walk) = (ragdoll.transform, true, true, true);
+            (e.ragdollDummy, e.reLoad, e.hide, e.walk, e.maxRange) = (ragdoll.transform, true, true, true, 14);
             e.bulletSpawnLocation = Obj(name + "Muzzle", g.transform).At(0, 1.5f, 0.8f).transform;
             e.detectionPt = Obj(name + "Eyes", g.transform).At(0, 1.6f, 0.5f).transform;
             e.mainCanvas = Obj(name + "Canvas", g.transform, typeof(Canvas)).At(0, 2.5f, 0);

@@ -236,7 +236,7 @@ public class GamePlayTests : GameTest
 
         Play.Mission(3);
         var car = Find("PoliceCar");
-        for (int i = 1; i <= 6; i++)
+        for (int i = 1; i <= 7; i++)
         {
             var copy = UnityEngine.Object.Instantiate(car);
             copy.GetComponent<Blast>().GetDamage(100, copy);
@@ -249,6 +249,7 @@ public class GamePlayTests : GameTest
         }
         Engine.Run(2.1f);
         Assert.True(On("WinScreen"));
+        Assert.DoesNotContain("ERROR", Log.ToString()); // the seventh car starts no second win
     }
 
     [Fact]
@@ -280,8 +281,11 @@ public class GamePlayTests : GameTest
         Play.Kill(1, 2, 3);
         Assert.True(On("Level10Objective8"));
         Play.Kill(4);
-        Engine.Run(6.1f);
+        Engine.Run(0.5f);
+        Play.GM.killingGangstarCount(); // a fifth kill starts no second finale
+        Engine.Run(6.2f);
         Assert.True(On("ResetDialog"));
+        Assert.DoesNotContain("ERROR", Log.ToString());
         Assert.False(On("WinScreen") || On("BtnMobilePhone"));
         Assert.Equal((1, 10, 9), (Pref("GameCompleted"), Pref("LevelsDone"), Pref("CurrentLevel")));
     }

@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -141,13 +142,13 @@ public class WorldTests : GameTest
         Play.Start();
         var anim = Play.Player.GetComponent<Animator>();
         Engine.PressKey(KeyCode.F);
+        Engine.Step(0.01f); // a frame with no physics step
         Engine.Step();
         Assert.Equal(Scenes.Origin.y + 0.35f, Play.Player.transform.position.y, 3);
         Engine.Step();
         Assert.True(anim.GetBool("flyMode"));
         Engine.PressKey(KeyCode.F);
-        Engine.Step();
-        Engine.Step();
+        Engine.Run(0.06f);
         Assert.False(anim.GetBool("flyMode"));
     }
 
@@ -178,6 +179,9 @@ public class WorldTests : GameTest
         Tap("ShowShootingMode");
         Assert.True(Pc.shootModeStatus && On("ShootingControls") && Pc.weaponsList[0].gameObject.activeSelf);
         Assert.False(On("BtnKick") || On("BtnPunch") || On("BtnJumpRoll"));
+        Pc.dummyUperRotation.rotation = Quaternion.Euler(0, 90, 0);
+        Play.Hold("FireBullet", 0.1f);
+        Assert.Equal(90, Pc.uperBodyRotation.y, 3); // the upper body takes the dummy's yaw
         Tap("ShowShootingMode");
         Assert.False(Pc.shootModeStatus || On("ShootingControls") || Pc.weaponsList[0].gameObject.activeSelf);
         Assert.True(On("BtnKick") && On("BtnPunch") && On("BtnJumpRoll"));
@@ -191,8 +195,11 @@ public class WorldTests : GameTest
         Play.Hold("FireBullet", 0.1f);
         Assert.Equal(5, robot.enemyHealth);
         Assert.Same(Pc.bulletsClip, Pc.myAudio.lastPlayed);
-        Play.Hold("FireBullet", 0.5f);
+        Play.Hold("FireBullet", 0.2f); // the pistol's fireRate and soundRate are 0.2 s
         Assert.True(robot.dead);
+        Assert.Equal(Pc.nextFireTime, Pc.nextSoundTime);
+        Engine.Step();
+        Assert.False(Pc.anim.GetBool("Fire"));
     }
 
     [Fact]
@@ -202,12 +209,16 @@ public class WorldTests : GameTest
         DataHolderScript.Instance.weaonHolder.Add(5);
         Tap("SwitchWeapon");
         var robot = Find<EnemyFireGroundedRobot>("Robot1");
-        Play.Hold("FireBullet", 0.8f);
+        Play.Hold("FireBullet", 0.5f);
         var missile = Find("Missile(Clone)");
         var flash = Pc.activeWeapon.GetComponent<WeaponStats>().bzookaFlesh;
         Assert.True(robot.dead && flash.activeSelf && missile.GetComponent<Rigidbody>().velocity.z > 0);
         Engine.Run(1.4f);
         Assert.False(flash.activeSelf || missile);
+        var wall = new GameObject("Wall", typeof(BoxCollider)) { layer = 10 };
+        wall.transform.position = Play.At(0, 2, 4);
+        Play.Hold("FireBullet", 0.5f);
+        Assert.False(wall.activeSelf); // a Blast is added and the missile blows it up
     }
 
     [Fact]
@@ -299,7 +310,7 @@ public class WorldTests : GameTest
         Engine.Run(2.1f);
         Assert.Contains(true, new[] { "Reload", "Hide", "Walk" }.Select(anim.GetBool));
         Engine.Run(5);
-        Assert.Equal(90, Play.GM.playerHealth);
+        Assert.Equal(80, Play.GM.playerHealth); // a shot at once and one 5 s later
         soldier.ReduceEnemy(100);
         Assert.True(anim.GetBool("Dead"));
         Assert.False(On("SoldierModel") || soldier.GetComponent<CapsuleCollider>().enabled);
@@ -308,6 +319,25 @@ public class WorldTests : GameTest
         Engine.Run(6.1f);
         Assert.False(soldier.gameObject.activeSelf);
         Assert.Null(Find("Ragdoll(Clone)"));
+    }
+
+    // Invokes the engine still has pending for an owner's method.
+    static int Pending(MonoBehaviour owner, string method) =>
+        ((System.Collections.IEnumerable)typeof(Engine).GetField("invokes", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Cast<object>()
+            .Count(t => t.GetType().GetField("owner").GetValue(t) == owner && (string)t.GetType().GetField("name").GetValue(t) == method);
+
+    [Fact]
+    public void Rule_SoldierRerollingADisabledActionSchedulesOnlyTheRolledOne()
+    {
+        Play.Start();
+        var soldier = Find<EnemyFireGrounded1>("Soldier");
+        (soldier.reLoad, soldier.walk) = (false, false);
+        Play.Player.transform.position = Play.At(-25, 0, 30);
+        for (int i = 0; i < 3000; i++)
+        {
+            Engine.Step();
+            Assert.True(Pending(soldier, "Hide") + Pending(soldier, "StartAnimation") <= 1);
+        }
     }
 
     [Fact]
@@ -322,11 +352,14 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Job23_HiddenTrapGoesOffWhenPlayerComesInRange()
+    public void Job23_ArmedTrapGoesOffWhenPlayerComesInRange()
     {
         Play.Start();
         var body = Play.Player.GetComponent<Rigidbody>();
         Play.Player.transform.position = Play.At(30, 0, -27);
+        Engine.Step();
+        Assert.Equal(1, body.mass); // hidden, not armed
+        Find<ExplosiveTrap>("ExplosiveTrap").EnableTNT();
         Engine.Step();
         Assert.Equal(500, body.mass);
         Assert.True(body.velocity.y > 0 && Find("HumVee").GetComponent<Rigidbody>().velocity.magnitude > 0);
@@ -407,6 +440,10 @@ public class WorldTests : GameTest
         Assert.Equal(new[] { false, false, false, true }, nodes.Select(n => n.lastNode));
         Assert.Equal(new[] { null, "1", "2", "3" }, nodes.Select(n => n.previousNode?.name));
         Assert.Equal(new[] { "2", "3", "4", null }, nodes.Select(n => n.nextNode?.name));
+        new GameObject("NewWaypoint").transform.SetParent(Find("VehiclePath").transform);
+        Engine.Step();
+        var added = Find<Node>("5");
+        Assert.Equal(("VehiclePath", true, "4"), (added.parentPath, added.lastNode, added.previousNode?.name));
     }
 
     [Fact]
