@@ -88,12 +88,12 @@ public class GunSelection : MonoBehaviour
         {
             if (PlayerPrefs.HasKey("Gun" + PlayerPrefs.GetInt("CurentGun", 0)))
             {
-                List<int> tempList = FindObjectOfType<DataHolderScript>().weaonHolder;
-                for (int i = 0; i < tempList.Count; i++)
+                List<int> ownedWeapons = FindObjectOfType<DataHolderScript>().weaonHolder;
+                for (int i = 0; i < ownedWeapons.Count; i++)
                 {
-                    if (tempList[i] == PlayerPrefs.GetInt("CurentGun", 0) - 1)
+                    if (ownedWeapons[i] == PlayerPrefs.GetInt("CurentGun", 0) - 1)
                     {
-                        tempList.Remove(tempList[i]);
+                        ownedWeapons.Remove(ownedWeapons[i]);
                     }
                 }
             }
@@ -281,7 +281,7 @@ public class GunSelection : MonoBehaviour
             if (PlayerPrefs.GetInt("Gun2") != 1)
             {
                 PlayerPrefs.SetInt("Gun2", 1);
-                StartCoroutine("my_method");
+                StartCoroutine("ShowPurchaseSuccess");
                 // CurentGun holds slot + 1, the number used in the Gun key, so Start can rebuild
                 // that key.
                 PlayerPrefs.SetInt("CurentGun", 2);
@@ -292,7 +292,7 @@ public class GunSelection : MonoBehaviour
             if (PlayerPrefs.GetInt("Gun3") != 1)
             {
                 PlayerPrefs.SetInt("Gun3", 1);
-                StartCoroutine("my_method");
+                StartCoroutine("ShowPurchaseSuccess");
                 PlayerPrefs.SetInt("CurentGun", 3);
             }
         }
@@ -301,7 +301,7 @@ public class GunSelection : MonoBehaviour
             if (PlayerPrefs.GetInt("Gun4") != 1)
             {
                 PlayerPrefs.SetInt("Gun4", 1);
-                StartCoroutine("my_method");
+                StartCoroutine("ShowPurchaseSuccess");
                 PlayerPrefs.SetInt("CurentGun", 4);
             }
         }
@@ -311,7 +311,7 @@ public class GunSelection : MonoBehaviour
             if (PlayerPrefs.GetInt("Gun5") != 1)
             {
                 PlayerPrefs.SetInt("Gun5", 1);
-                StartCoroutine("my_method");
+                StartCoroutine("ShowPurchaseSuccess");
                 PlayerPrefs.SetInt("CurentGun", 5);
             }
         }
@@ -320,7 +320,7 @@ public class GunSelection : MonoBehaviour
             if (PlayerPrefs.GetInt("Gun6") != 1)
             {
                 PlayerPrefs.SetInt("Gun6", 1);
-                StartCoroutine("my_method");
+                StartCoroutine("ShowPurchaseSuccess");
                 PlayerPrefs.SetInt("CurentGun", 6);
             }
         }
@@ -343,11 +343,11 @@ public class GunSelection : MonoBehaviour
                     cash -= 500;
                     PlayerPrefs.SetInt("CashReward", cash);
                     PlayerPrefs.SetInt("Gun2", 1);
-                    StartCoroutine("my_method");
+                    StartCoroutine("ShowPurchaseSuccess");
                 }
                 else
                 {
-                    StartCoroutine("my_method1");
+                    StartCoroutine("ShowUnableToPurchase");
                 }
             }
         }
@@ -361,11 +361,11 @@ public class GunSelection : MonoBehaviour
                     cash -= 1000;
                     PlayerPrefs.SetInt("CashReward", cash);
                     PlayerPrefs.SetInt("Gun3", 1);
-                    StartCoroutine("my_method");
+                    StartCoroutine("ShowPurchaseSuccess");
                 }
                 else
                 {
-                    StartCoroutine("my_method1");
+                    StartCoroutine("ShowUnableToPurchase");
                 }
             }
         }
@@ -379,11 +379,11 @@ public class GunSelection : MonoBehaviour
                     cash -= 1500;
                     PlayerPrefs.SetInt("CashReward", cash);
                     PlayerPrefs.SetInt("Gun4", 1);
-                    StartCoroutine("my_method");
+                    StartCoroutine("ShowPurchaseSuccess");
                 }
                 else
                 {
-                    StartCoroutine("my_method1");
+                    StartCoroutine("ShowUnableToPurchase");
                 }
             }
         }
@@ -397,11 +397,11 @@ public class GunSelection : MonoBehaviour
                     cash -= 2000;
                     PlayerPrefs.SetInt("CashReward", cash);
                     PlayerPrefs.SetInt("Gun5", 1);
-                    StartCoroutine("my_method");
+                    StartCoroutine("ShowPurchaseSuccess");
                 }
                 else
                 {
-                    StartCoroutine("my_method1");
+                    StartCoroutine("ShowUnableToPurchase");
                 }
             }
         }
@@ -415,11 +415,11 @@ public class GunSelection : MonoBehaviour
                     cash -= 2500;
                     PlayerPrefs.SetInt("CashReward", cash);
                     PlayerPrefs.SetInt("Gun6", 1);
-                    StartCoroutine("my_method");
+                    StartCoroutine("ShowPurchaseSuccess");
                 }
                 else
                 {
-                    StartCoroutine("my_method1");
+                    StartCoroutine("ShowUnableToPurchase");
                 }
             }
         }
@@ -427,11 +427,11 @@ public class GunSelection : MonoBehaviour
 
     public void buy_panel_disable()
     {
-        StartCoroutine("my_method");
+        StartCoroutine("ShowPurchaseSuccess");
 
     }
 
-    IEnumerator my_method1()
+    IEnumerator ShowUnableToPurchase()
     {
         unAableToPurchase.SetActive(true);
         yield return new WaitForSeconds(2f);
@@ -439,10 +439,10 @@ public class GunSelection : MonoBehaviour
     }
 
     /// <summary>
-    /// Coroutines here are started by name as strings, so renaming my_method or my_method1 breaks
-    /// those calls without any compile error.
+    /// Coroutines here are started by name as strings, so renaming ShowPurchaseSuccess or
+    /// ShowUnableToPurchase breaks those calls without any compile error.
     /// </summary>
-    IEnumerator my_method()
+    IEnumerator ShowPurchaseSuccess()
     {
         purchasesccessfully.SetActive(true);
         yield return new WaitForSeconds(2f);
@@ -612,16 +612,16 @@ public class GunSelection : MonoBehaviour
         }
     }
 
-    void WeaponAdder(int temp)
+    void WeaponAdder(int weaponIndex)
     {
-        if (!DataHolderScript.Instance.weaonHolder.Contains(temp))
-            DataHolderScript.Instance.weaonHolder.Add(temp);
+        if (!DataHolderScript.Instance.weaonHolder.Contains(weaponIndex))
+            DataHolderScript.Instance.weaonHolder.Add(weaponIndex);
     }
 
-    public void WeaponRemover(int temp)
+    public void WeaponRemover(int weaponIndex)
     {
-        if (DataHolderScript.Instance.weaonHolder.Contains(temp))
-            DataHolderScript.Instance.weaonHolder.Remove(temp);
+        if (DataHolderScript.Instance.weaonHolder.Contains(weaponIndex))
+            DataHolderScript.Instance.weaonHolder.Remove(weaponIndex);
     }
 
 }
