@@ -183,8 +183,8 @@ public class EnemyFireGrounded1 : MonoBehaviour {
 					Invoke ("DisableComplete", 6);
 				}
 				if (blast) {
-					GameObject EXPLODE= Instantiate (blast, transform.position, transform.rotation);
-				Destroy (EXPLODE, 1);
+					GameObject explosion= Instantiate (blast, transform.position, transform.rotation);
+				Destroy (explosion, 1);
 				}
 				if (GangsterInOpenWorld.instance) {
 					GangsterInOpenWorld.instance.killingGangsterOpenWorld ();

@@ -59,7 +59,7 @@ public class ExplosiveTrap : MonoBehaviour
             // delayed Destroy.
             dead = true;
             GetComponent<BoxCollider>().enabled = false;
-            var explotion = Instantiate(blast, transform.position, target.rotation);
+            var explosion = Instantiate(blast, transform.position, target.rotation);
             // Explosion force has no effect on a kinematic body, so kinematic must be off before
             // the force is added.
             humVee.GetComponent<Rigidbody>().isKinematic = false;
@@ -101,7 +101,7 @@ public class ExplosiveTrap : MonoBehaviour
                 }
             }
 
-            Destroy(explotion, 2);
+            Destroy(explosion, 2);
             // The trap outlives the blast effect by two seconds.
             Destroy(gameObject, 4);
         }
@@ -111,15 +111,15 @@ public class ExplosiveTrap : MonoBehaviour
     {
         // This silences the target's own audio.
         Target().GetComponent<AudioSource>().enabled = false;
-        var explotion = Instantiate(blast, target.position, target.rotation);
-        Destroy(explotion, 2);
+        var explosion = Instantiate(blast, target.position, target.rotation);
+        Destroy(explosion, 2);
     }
 
     public void DisableTNT()
     {
         dead = true;
         GetComponent<BoxCollider>().enabled = false;
-        var explotion = Instantiate(blast, transform.position, Target().rotation);
+        var explosion = Instantiate(blast, transform.position, Target().rotation);
 
         foreach (Rigidbody rb in gameObject.GetComponentsInChildren<Rigidbody>())
         {
@@ -150,7 +150,7 @@ public class ExplosiveTrap : MonoBehaviour
             }
         }
 
-        Destroy(explotion, 2);
+        Destroy(explosion, 2);
         Destroy(gameObject, 4);
         // Invoked by name, so renaming objectiveUpdateCall breaks this silently. It fires at 3 s,
         // before the 4 s destroy.

@@ -399,76 +399,76 @@ public class GameManager : MonoBehaviour
         StartCoroutine("HeliLandFadeOut", detectedHeliLand);
     }
 
-    IEnumerator HeliCoptorControlOn(GameObject aaa)
+    IEnumerator HeliCoptorControlOn(GameObject heliTrigger)
     {
         yield return new WaitForSeconds(1.5f);
         
         CamersScript.GetComponent<PlayerCamera>().target = activePlayer.transform;
         activePlayer.SetActive(false);
         gameUiController.panels.heliControl.SetActive(true);
-        aaa.GetComponentInParent<Rigidbody>().isKinematic = false;
-        aaa.GetComponentInParent<HeliController>().enabled = true;
-        aaa.GetComponentInParent<AudioSource>().enabled = true;
-        aaa.GetComponentInParent<HeliCopterRotator>().enabled = true;
-        miniMapCanvas.playerTransform = aaa.transform;
+        heliTrigger.GetComponentInParent<Rigidbody>().isKinematic = false;
+        heliTrigger.GetComponentInParent<HeliController>().enabled = true;
+        heliTrigger.GetComponentInParent<AudioSource>().enabled = true;
+        heliTrigger.GetComponentInParent<HeliCopterRotator>().enabled = true;
+        miniMapCanvas.playerTransform = heliTrigger.transform;
 
         CamersScript.GetComponent<PlayerCamera>().enabled = false;
-        CamersScript.GetComponent<CameraSmoothFollow>().target = aaa.transform.GetChild(0);
+        CamersScript.GetComponent<CameraSmoothFollow>().target = heliTrigger.transform.GetChild(0);
         CamersScript.GetComponent<CameraSmoothFollow>().enabled = true;
 
-        if (aaa.GetComponentInParent<FireChecker>() != null)
+        if (heliTrigger.GetComponentInParent<FireChecker>() != null)
         {
             GameControl.manager.heliShootingBtn.SetActive(true);
-            Transform t = aaa.transform.parent;
+            Transform t = heliTrigger.transform.parent;
 
-            Gun[] gunts = t.GetComponentsInChildren<Gun>();
-            foreach (Gun gun in gunts)
+            Gun[] guns = t.GetComponentsInChildren<Gun>();
+            foreach (Gun gun in guns)
             {
                 gun.enabled = true;
             }
         }
 
-        Vector3 tempPos = aaa.transform.position;
-        aaa.transform.parent.position = new Vector3(tempPos.x, tempPos.y + 10, tempPos.z);
-        foreach (GameObject ab in heliLandingIndication)
+        Vector3 tempPos = heliTrigger.transform.position;
+        heliTrigger.transform.parent.position = new Vector3(tempPos.x, tempPos.y + 10, tempPos.z);
+        foreach (GameObject indication in heliLandingIndication)
         {
-            ab.SetActive(true);
+            indication.SetActive(true);
         }
 
         yield return new WaitForSeconds(1.6f);
         fadeOutScreen.SetActive(false);
     }
 
-    IEnumerator HeliLandFadeOut(GameObject aaa)
+    IEnumerator HeliLandFadeOut(GameObject heliTrigger)
     {
         yield return new WaitForSeconds(1.5f);
      
         activePlayer.SetActive(true);
         miniMapCanvas.playerTransform = activePlayer.transform;
-        aaa.GetComponentInParent<Rigidbody>().isKinematic = true;
+        heliTrigger.GetComponentInParent<Rigidbody>().isKinematic = true;
         gameUiController.panels.heliControl.SetActive(false);
-        aaa.GetComponentInParent<HeliController>().enabled = false;
-        aaa.GetComponentInParent<AudioSource>().enabled = false;
-        aaa.GetComponentInParent<HeliCopterRotator>().enabled = false;
+        heliTrigger.GetComponentInParent<HeliController>().enabled = false;
+        heliTrigger.GetComponentInParent<AudioSource>().enabled = false;
+        heliTrigger.GetComponentInParent<HeliCopterRotator>().enabled = false;
 
         CamersScript.GetComponent<PlayerCamera>().enabled = true;
         CamersScript.GetComponent<CameraSmoothFollow>().enabled = false;
 
-        if (aaa.GetComponentInParent<FireChecker>() != null)
+        if (heliTrigger.GetComponentInParent<FireChecker>() != null)
         {
             GameControl.manager.heliShootingBtn.SetActive(false);
-            Transform t = aaa.transform.parent;
+            Transform t = heliTrigger.transform.parent;
            
-            Gun[] gunts = t.GetComponentsInChildren<Gun>();
-            foreach (Gun gun in gunts)
+            Gun[] guns = t.GetComponentsInChildren<Gun>();
+            foreach (Gun gun in guns)
             {
                 gun.enabled = false;
             }
         }
 
-        foreach (GameObject ab in heliLandingIndication)
+        foreach (GameObject indication in heliLandingIndication)
         {
-            ab.SetActive(false);
+            indication.SetActive(false);
         }
 
         yield return new WaitForSeconds(1.6f);

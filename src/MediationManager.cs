@@ -155,14 +155,14 @@ public class MediationManager   {
 
 			}
 
-			foreach (AdNetworkNameInterstitial enumIterstitialName in scene.interstitialAndVideoDetails.networkList)
+			foreach (AdNetworkNameInterstitial enumInterstitialName in scene.interstitialAndVideoDetails.networkList)
 			{
-				if( ! adNetworksObjHashTable.ContainsKey( (AdNetworkName) enumIterstitialName ) )
+				if( ! adNetworksObjHashTable.ContainsKey( (AdNetworkName) enumInterstitialName ) )
 				{
-					AdNetwork interstitialAdNetwork = adNetworkFactory.getAdNetworkInstance( (AdNetworkName) enumIterstitialName);
+					AdNetwork interstitialAdNetwork = adNetworkFactory.getAdNetworkInstance( (AdNetworkName) enumInterstitialName);
 					if(interstitialAdNetwork !=null)
 					{
-						adNetworksObjHashTable[(AdNetworkName) enumIterstitialName] = interstitialAdNetwork;
+						adNetworksObjHashTable[(AdNetworkName) enumInterstitialName] = interstitialAdNetwork;
 					}
 				}
 			}
@@ -329,10 +329,10 @@ public class MediationManager   {
 			if (currentVisibleBanner != AdNetworkNameBanner.NONE) {
 				if( currentVisibleBanner != (AdNetworkNameBanner) adNetwork.networkName )
 				{
-					AdNetwork currentVIsibleAdNetwork = (AdNetwork) this.adNetworksObjHashTable[ (AdNetworkName) currentVisibleBanner ];
-					if( currentVIsibleAdNetwork != null)
+					AdNetwork currentVisibleAdNetwork = (AdNetwork) this.adNetworksObjHashTable[ (AdNetworkName) currentVisibleBanner ];
+					if( currentVisibleAdNetwork != null)
 					{
-						currentVIsibleAdNetwork.hideBanner();
+						currentVisibleAdNetwork.hideBanner();
 					}
 
 					adNetwork.requestBanner(scene.bannerDetails.size, scene.bannerDetails.position);
@@ -387,9 +387,9 @@ public class MediationManager   {
 
 		CAScene scene = this.scenesArray[index];
 
-		int numFuels = scene.interstitialAndVideoDetails.networkList.Length;
+		int networkCount = scene.interstitialAndVideoDetails.networkList.Length;
 
-		for (int i = 0; i < numFuels; i++) 
+		for (int i = 0; i < networkCount; i++) 
 		{
 			if(scene.interstitialAndVideoDetails.skipFirst && scene.interstitialAndVideoDetails.IsFirst){
 				CALogManager.Instance.Log(CALogManager.LogType.DEV, this.GetType().Name,"showAdForRTB", "skipping Ad due to skip first is true and is first Ad", string.Empty);
@@ -406,7 +406,7 @@ public class MediationManager   {
 				{
 					// With three entries, only the network at i == 2 is marked as failover before
 					// it is tried.
-					if( i == numFuels - 1)
+					if( i == networkCount - 1)
 					{
 						adNetwork.isFailOver = true;
 					}

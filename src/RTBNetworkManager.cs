@@ -82,25 +82,25 @@ public class RTBNetworkManager
     /// <returns></returns>
     IEnumerator getAdNetworksListFromAPI(AdFormat requestedAdType, int sceneIndex, PlaceholderName sceneID)
     {
-        JSONClass strJson = new JSONClass();
+        JSONClass requestJson = new JSONClass();
 
         //Packpage & SDK version
-        strJson.Add("package", ObveRia.Instance.bundleIdentifier.ToString());
-        strJson.Add("sdkVersion", "90");
+        requestJson.Add("package", ObveRia.Instance.bundleIdentifier.ToString());
+        requestJson.Add("sdkVersion", "90");
 
         //Region
-        strJson["region"] = PlayerPrefs.GetString("ObveRia_Region", string.Empty);
+        requestJson["region"] = PlayerPrefs.GetString("ObveRia_Region", string.Empty);
 
         //Store
-        strJson["store"].AsInt = (int)ObveRia.Instance.platform;
+        requestJson["store"].AsInt = (int)ObveRia.Instance.platform;
 
         //SceneID
-        strJson["sceneID"].AsInt = (int)sceneID;
+        requestJson["sceneID"].AsInt = (int)sceneID;
 
         //AdType
-        strJson["adType"].AsInt = (int)requestedAdType;
+        requestJson["adType"].AsInt = (int)requestedAdType;
 
-        string compressedJson = CAAdnetworkUtils.CompressJson(strJson.ToString());
+        string compressedJson = CAAdnetworkUtils.CompressJson(requestJson.ToString());
 
         WWW www = NetworkCall(3, compressedJson);
         // Without a NetworkLayer in the scene nothing is sent, and the request counts as failed.

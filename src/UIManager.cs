@@ -215,14 +215,14 @@ public class UIManager : MonoBehaviour
             if (PlayerPrefs.HasKey("Gun" + PlayerPrefs.GetInt("CurentGun", 0)))
             {
 
-                List<int> Nnn = FindObjectOfType<DataHolderScript>().weaonHolder;
+                List<int> ownedWeapons = FindObjectOfType<DataHolderScript>().weaonHolder;
 
-                for (int i = 0; i < Nnn.Count; ++i)
+                for (int i = 0; i < ownedWeapons.Count; ++i)
                 {
 
-                    if (Nnn[i] == PlayerPrefs.GetInt("CurentGun", 0) - 1)
+                    if (ownedWeapons[i] == PlayerPrefs.GetInt("CurentGun", 0) - 1)
                     {
-                        Nnn.Remove(Nnn[i]);
+                        ownedWeapons.Remove(ownedWeapons[i]);
                     }
 
                 }
@@ -340,14 +340,14 @@ public class UIManager : MonoBehaviour
         if (PlayerPrefs.HasKey("Gun" + PlayerPrefs.GetInt("CurentGun", 0)))
         {
 
-            List<int> Nnn = FindObjectOfType<DataHolderScript>().weaonHolder;
+            List<int> ownedWeapons = FindObjectOfType<DataHolderScript>().weaonHolder;
 
-            for (int i = 0; i < Nnn.Count; ++i)
+            for (int i = 0; i < ownedWeapons.Count; ++i)
             {
 
-                if (Nnn[i] == PlayerPrefs.GetInt("CurentGun", 0) - 1)
+                if (ownedWeapons[i] == PlayerPrefs.GetInt("CurentGun", 0) - 1)
                 {
-                    Nnn.Remove(Nnn[i]);
+                    ownedWeapons.Remove(ownedWeapons[i]);
                 }
 
             }
