@@ -99,15 +99,12 @@ public class MediationManager   {
 			AdNetwork adNetwork = (AdNetwork)de.Value;
 			if( (isHideAds == false) || adNetwork.format == AdFormat.REWARDED )
 			{
-
-				AdNetwork anet = (AdNetwork) de.Value;
-
 				// Networks with an initialize callback are skipped here; onAdNetworkInitialized
 				// can request for them once they report in.
-				if(anet != null && anet.hasInitializeCallback==false && anet.format == AdFormat.INTERSTITIAL){
-					CALogManager.Instance.Log(CALogManager.LogType.DEV, this.GetType().Name, MethodBase.GetCurrentMethod().Name, "Requesting ad " + anet.networkName);
+				if(adNetwork != null && adNetwork.hasInitializeCallback==false && adNetwork.format == AdFormat.INTERSTITIAL){
+					CALogManager.Instance.Log(CALogManager.LogType.DEV, this.GetType().Name, MethodBase.GetCurrentMethod().Name, "Requesting ad " + adNetwork.networkName);
 
-					anet.requestAd(PlaceholderName.None);
+					adNetwork.requestAd(PlaceholderName.None);
 				}
 			}
 		}
@@ -128,7 +125,7 @@ public class MediationManager   {
 			if( scene.bannerDetails.enabled ) {
 
 				// The cast relies on AdNetworkNameBanner values matching AdNetworkName numbering;
-				// line 303 casts the same way.
+				// showBanner casts the same way.
 				AdNetworkName bannerEnumName = (AdNetworkName) scene.bannerDetails.adType;
 
 				if( ! adNetworksObjHashTable.ContainsKey( bannerEnumName ) )
@@ -273,12 +270,11 @@ public class MediationManager   {
 			AdNetwork adNetwork = (AdNetwork)de.Value;
 			if( (isHideAds == false) || (adNetwork != null && adNetwork.format == AdFormat.REWARDED) )
 			{
-				AdNetwork anet = (AdNetwork) de.Value;
-				if(anet!=null)
+				if(adNetwork!=null)
 				{
 
-					CALogManager.Instance.Log(CALogManager.LogType.DEV, this.GetType().Name, MethodBase.GetCurrentMethod().Name, "Initializing ad " + anet.networkName);
-					ObveRia.Instance.StartCoroutine(anet.initialize(listenerObjectName, uniqueDeviceID, userConsent) );
+					CALogManager.Instance.Log(CALogManager.LogType.DEV, this.GetType().Name, MethodBase.GetCurrentMethod().Name, "Initializing ad " + adNetwork.networkName);
+					ObveRia.Instance.StartCoroutine(adNetwork.initialize(listenerObjectName, uniqueDeviceID, userConsent) );
 				}
 				else
 					CALogManager.Instance.Log(CALogManager.LogType.DEV, this.GetType().Name, MethodBase.GetCurrentMethod().Name, "NULL ad " + de.Key);
@@ -309,7 +305,6 @@ public class MediationManager   {
 	{
 		for (int sceneIndex = 0; sceneIndex < this.scenesArray.Length; sceneIndex++)
 		{
-			CAScene tempScene = this.scenesArray[sceneIndex];
 			RTBManager.Instance.fetchAdNetworkFromAPI (sceneIndex,AdFormat.INTERSTITIAL);
 		}
 	}
@@ -459,7 +454,7 @@ public class MediationManager   {
 				scene.IsSessionStart = false;
 
 
-				if ((adNetwork.isAdLoaded == RequestState.Completed)) {
+				if (adNetwork.isAdLoaded == RequestState.Completed) {
 					
 					bool isAvailable = adNetwork.showAd();
 

@@ -705,7 +705,7 @@ public class PlayerController : MonoBehaviour
     //cash instance 
     public void InstantiateCash(Transform civilianPos)
     {
-        GameObject cash= Instantiate(cashCivilian, civilianPos.position, civilianPos.rotation);
+        Instantiate(cashCivilian, civilianPos.position, civilianPos.rotation);
     }
 
     //function to activate weapons

@@ -85,7 +85,7 @@ public class RTBNetworkManager
         JSONClass requestJson = new JSONClass();
 
         //Packpage & SDK version
-        requestJson.Add("package", ObveRia.Instance.bundleIdentifier.ToString());
+        requestJson.Add("package", ObveRia.Instance.bundleIdentifier);
         requestJson.Add("sdkVersion", "90");
 
         //Region

@@ -148,7 +148,7 @@ public class UIManager : MonoBehaviour
         GameManager.instance.gamePaused = true;
         // Every AudioSource is muted, then the background track is enabled and unmuted so only it
         // plays on the pause screen.
-        AudioSource[] audios = FindObjectsOfType<AudioSource>() as AudioSource[];
+        AudioSource[] audios = FindObjectsOfType<AudioSource>();
         foreach (AudioSource audio in audios)
         {
             audio.mute = true;
@@ -174,7 +174,7 @@ public class UIManager : MonoBehaviour
     {
         GameManager.instance.gamePaused = true;
 
-        AudioSource[] audios = FindObjectsOfType<AudioSource>() as AudioSource[];
+        AudioSource[] audios = FindObjectsOfType<AudioSource>();
         foreach (AudioSource audio in audios)
         {
             audio.mute = false;
@@ -253,7 +253,7 @@ public class UIManager : MonoBehaviour
     /// </summary>
     public IEnumerator GameOverUI(bool status, float timeDelay)
     {
-        AudioSource[] sources = FindObjectsOfType<AudioSource>() as AudioSource[];
+        AudioSource[] sources = FindObjectsOfType<AudioSource>();
         foreach (AudioSource source in sources)
         {
             source.mute = true;
