@@ -9,7 +9,7 @@ public class Gun : MonoBehaviour
     public Transform InstantiatePoint;
     public GameObject GatlingGunRoller;
     public AudioClip bulletShootSound;
-    GameObject BulletPrefab;
+    GameObject spawnedBullet;
     float nextFireTime = 0;
 
     public static bool isFire;
@@ -38,8 +38,8 @@ public class Gun : MonoBehaviour
     }
     public void Shoot()
     {
-        BulletPrefab = Instantiate(bullet, InstantiatePoint.position, InstantiatePoint.rotation);
-        BulletPrefab.transform.SetParent(BulletsParent.transform);
+        spawnedBullet = Instantiate(bullet, InstantiatePoint.position, InstantiatePoint.rotation);
+        spawnedBullet.transform.SetParent(BulletsParent.transform);
         muzzzleFlash.SetActive(true);
         GetComponent<AudioSource>().PlayOneShot(bulletShootSound);
         // Each shot starts its own hide timer; with shots under 0.5 s apart an earlier timer hides

@@ -70,7 +70,7 @@ public class PlayerController : MonoBehaviour
     public float missileSpeedAdjustment = 1f;
     public bool isManFLy = false;
     public AudioClip meleeAttackSwap;
-    int temp = 0;
+    int weaponListIndex = 0;
 
     private void Awake()
     {
@@ -229,7 +229,7 @@ public class PlayerController : MonoBehaviour
                     if (Time.time > nextFireTime)
                     {
                         nextFireTime = Time.time;
-                        StartCoroutine(bazookaMissileInstntitate());
+                        StartCoroutine(bazookaMissileInstantiate());
 
                         
                   
@@ -289,7 +289,7 @@ public class PlayerController : MonoBehaviour
 
     }
 
-    IEnumerator bazookaMissileInstntitate()
+    IEnumerator bazookaMissileInstantiate()
     {
         // The missile appears 0.3 s after the shot passes the gate. Its damage comes from the
         // camera raycast in RaycastBullet1 at spawn time, not from where the missile lands.
@@ -299,14 +299,14 @@ public class PlayerController : MonoBehaviour
         spawnedMissile.GetComponent<Rigidbody>().AddForce(spawnedMissile.transform.forward * -1 * missileSpeedAdjustment, ForceMode.Impulse);
         GameObject bzookaFlash = activeWeapon.GetComponent<WeaponStats>().bzookaFlesh;
         bzookaFlash.SetActive(true);
-        StartCoroutine(fleshOff(bzookaFlash));
+        StartCoroutine(flashOff(bzookaFlash));
 
 
         RaycastBullet1();
         yield break;
     }
 
-    IEnumerator fleshOff(GameObject obj)
+    IEnumerator flashOff(GameObject obj)
     {
         yield return new WaitForSeconds(0.3f);
         obj.SetActive(false);
@@ -400,7 +400,7 @@ public class PlayerController : MonoBehaviour
             }
             catch
             {
-                Debug.LogErrorFormat("LogerrorObject:{0}£ºlayer:{1}",hit.collider.transform.gameObject,hit.collider.gameObject.layer);
+                Debug.LogErrorFormat("LogerrorObject:{0}：layer:{1}",hit.collider.transform.gameObject,hit.collider.gameObject.layer);
             }
         }
     }
@@ -676,18 +676,18 @@ public class PlayerController : MonoBehaviour
     //function to swtich / provide weapons
     public void SwitchWeapon()
     {
-        // temp indexes the DataHolderScript weapon list from 1 onward. Running past the end picks
-        // weapon 0, not list[0]. Example: with {0,2,5}, presses give 2, 5, 0, 2…
-        temp++;
+        // weaponListIndex indexes the DataHolderScript weapon list from 1 onward. Running past the end
+        // picks weapon 0, not list[0]. Example: with {0,2,5}, presses give 2, 5, 0, 2…
+        weaponListIndex++;
         List<int> weaponList = FindObjectOfType<DataHolderScript>().weaonHolder;
-        if(temp < weaponList.Count)
+        if(weaponListIndex < weaponList.Count)
         {
-            weaponCounter = weaponList[temp];
+            weaponCounter = weaponList[weaponListIndex];
         }
         else
         {
             weaponCounter = 0;
-            temp = 0;
+            weaponListIndex = 0;
         }
         
 
