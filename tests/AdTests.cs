@@ -33,7 +33,7 @@ public class AdTests : GameTest
     }
 
     [Fact]
-    public void Job25_AdTestShowAdRunsInterstitialWhoseDisplayAndCloseComeBackThroughListener()
+    public void AdTestShowAdRunsInterstitialWhoseDisplayAndCloseComeBackThroughListener()
     {
         LoadAdTest();
         var net = Net(REVMOBFULLSCREEN);
@@ -49,7 +49,7 @@ public class AdTests : GameTest
     }
 
     [Fact]
-    public void Job25_AdTestBannerShowsOnceWithItsImpressionAndHidesAndUnpaidStoreChangesNothing()
+    public void AdTestBannerShowsOnceWithItsImpressionAndHidesAndUnpaidStoreChangesNothing()
     {
         LoadAdTest();
         int shown = Count(CAAdnetworkUtils.impressions, ADMOBBANNER);
@@ -73,7 +73,7 @@ public class AdTests : GameTest
     }
 
     [Fact]
-    public void Job25_PaidRemoveAdsStoresFlagAndHidesAds()
+    public void PaidRemoveAdsStoresFlagAndHidesAds()
     {
         LoadAdTest();
         AppStore.Paid = true;
@@ -86,7 +86,7 @@ public class AdTests : GameTest
     }
 
     [Fact]
-    public void Job26_MediationStartWithRtbInitializesEveryNetworkRequestsInterstitialsAndFetchesSceneLists()
+    public void MediationStartWithRtbInitializesEveryNetworkRequestsInterstitialsAndFetchesSceneLists()
     {
         LoadAdTest(Rtb);
         for (var n = OBVERIA; n <= ADCOLONYREWARDEDVIDEO; n++)
@@ -98,7 +98,7 @@ public class AdTests : GameTest
     }
 
     [Fact]
-    public void Job26_MediationStartWithoutRtbBuildsTheTableFromTheScenes()
+    public void MediationStartWithoutRtbBuildsTheTableFromTheScenes()
     {
         LoadAdTest();
         Assert.Equal(new[] { OBVERIA, APPLOVININTERSTITIAL, APPLOVINREWARDEDVIDEO, STARTAPPINTERSTITIAL, REVMOBFULLSCREEN, ADCOLONY, ADCOLONYREWARDEDVIDEO, ADMOBBANNER, ADMOBNATIVE },
@@ -109,7 +109,7 @@ public class AdTests : GameTest
     }
 
     [Fact]
-    public void Job27_ShowInterstitialShowsFirstLoadedNetworkAndSavesRequestImpressionClick()
+    public void ShowInterstitialShowsFirstLoadedNetworkAndSavesRequestImpressionClick()
     {
         LoadAdTest();
         int req = Count(CAAdnetworkUtils.requests, REVMOBFULLSCREEN), next = Count(CAAdnetworkUtils.requests, APPLOVININTERSTITIAL);
@@ -126,7 +126,7 @@ public class AdTests : GameTest
     }
 
     [Fact]
-    public void Rule_ShowAdWithoutLoadedAdReportsFailureStartsLoadAndTriesNext()
+    public void ShowAdWithoutLoadedAdReportsFailureStartsLoadAndTriesNext()
     {
         LoadAdTest();
         Native("AdDidFail", "Fullscreen");
@@ -140,7 +140,7 @@ public class AdTests : GameTest
     }
 
     [Fact]
-    public void Rule_SkipFirstSkipsTheSessionsFirstShowAndFailoverIsMarkedOnTheLast()
+    public void SkipFirstSkipsTheSessionsFirstShowAndFailoverIsMarkedOnTheLast()
     {
         LoadAdTest(Rtb);
         Mm.scenesArray[0].interstitialAndVideoDetails.skipFirst = true;
@@ -164,7 +164,7 @@ public class AdTests : GameTest
     }
 
     [Fact]
-    public void Job28_NativeCallbacksChangeTheirNetworksState()
+    public void NativeCallbacksChangeTheirNetworksState()
     {
         LoadAdTest(Rtb);
         Native("onAppLovinEventReceived", "LOADINTERFAILED");
@@ -192,7 +192,7 @@ public class AdTests : GameTest
     }
 
     [Fact]
-    public void Rule_ListenerMatchesAppLovinTokensBySubstringAndRefusesBadInitString()
+    public void ListenerMatchesAppLovinTokensBySubstringAndRefusesBadInitString()
     {
         LoadAdTest();
         var inter = Net(APPLOVININTERSTITIAL);
@@ -209,7 +209,7 @@ public class AdTests : GameTest
     }
 
     [Fact]
-    public void Job29_RtbCompletedReplyReplacesRewardedListSavesTokenAndLoadsIt()
+    public void RtbCompletedReplyReplacesRewardedListSavesTokenAndLoadsIt()
     {
         LoadAdTest(Rtb);
         string token = PlayerPrefs.GetString("sessionToken");
@@ -221,7 +221,7 @@ public class AdTests : GameTest
     }
 
     [Fact]
-    public void Rule_RtbOtherMessageErrorAndTimeoutCountAsFailedAndLoadFromOldList()
+    public void RtbOtherMessageErrorAndTimeoutCountAsFailedAndLoadFromOldList()
     {
         LoadAdTest();
         var layer = Find<NetworkLayer>("ObveRiaListener");
@@ -257,7 +257,7 @@ public class AdTests : GameTest
     }
 
     [Fact]
-    public void Job30_AdColonyStartsWithConsentAndBothZonesInitializeAndAdmobGetsConsent()
+    public void AdColonyStartsWithConsentAndBothZonesInitializeAndAdmobGetsConsent()
     {
         LoadAdTest();
         Assert.Contains("AdColony: configure app-adcolony zones vz-interstitial,vz-rewarded consent 0", Log.ToString());
@@ -267,7 +267,7 @@ public class AdTests : GameTest
     }
 
     [Fact]
-    public void Job30_AdmobNativeAdLoadsWhenMediationStartsAndIsAvailableUntilOneGuiPass()
+    public void AdmobNativeAdLoadsWhenMediationStartsAndIsAvailableUntilOneGuiPass()
     {
         LoadAdTest();
         var native = Net(ADMOBNATIVE);
@@ -284,7 +284,7 @@ public class AdTests : GameTest
     }
 
     [Fact]
-    public void Rule_AdColonyInitializesOnlyOnce()
+    public void AdColonyInitializesOnlyOnce()
     {
         var manager = new CAAdColonyManager();
         manager.initialize("app", "zone1", "zone2", true);
@@ -294,7 +294,7 @@ public class AdTests : GameTest
     }
 
     [Fact]
-    public void Job31_DeviceIdFromTheJavaSideStartsMediationOnAndroid()
+    public void DeviceIdFromTheJavaSideStartsMediationOnAndroid()
     {
         Application.platform = RuntimePlatform.Android;
         Load("AdTest");

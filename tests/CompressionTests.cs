@@ -17,7 +17,7 @@ public class CompressionTests : GameTest
     static string Inflate(byte[] data) => new StreamReader(new DeflateStream(new MemoryStream(data), CompressionMode.Decompress)).ReadToEnd();
 
     [Fact]
-    public void Job32_CopyEncoderWritesStoredDeflateBlock()
+    public void CopyEncoderWritesStoredDeflateBlock()
     {
         byte[] block = Block(Encoding.UTF8.GetBytes("hello"), true);
         Assert.Equal(new byte[] { 1, 5, 0, 0xFA, 0xFF, (byte)'h', (byte)'e', (byte)'l', (byte)'l', (byte)'o' }, block);
@@ -25,7 +25,7 @@ public class CompressionTests : GameTest
     }
 
     [Fact]
-    public void Rule_StoredBlocksCapLenWithNlenItsComplementAndNoInputGivesEmptyBlock()
+    public void StoredBlocksCapLenWithNlenItsComplementAndNoInputGivesEmptyBlock()
     {
         string json = new string('a', 70000);
         byte[] data = Convert.FromBase64String(CAAdnetworkUtils.CompressJson(json));

@@ -56,7 +56,7 @@ public class GamePlayTests : GameTest
     static int Pref(string key) => PlayerPrefs.GetInt(key);
 
     [Fact]
-    public void Job11_IntroTimelineEndsWithGameplayOnAndNoSkipOnFirstPlay()
+    public void IntroTimelineEndsWithGameplayOnAndNoSkipOnFirstPlay()
     {
         Load("GamePlay");
         Assert.False(On("BtnSkip") || On("GameManager") || On("Aicontroller"));
@@ -68,7 +68,7 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void Job11_SkipShownFromSecondPlayEndsIntroAtOnce()
+    public void SkipShownFromSecondPlayEndsIntroAtOnce()
     {
         PlayerPrefs.SetInt("IntroAnimation", 1);
         Load("GamePlay");
@@ -80,7 +80,7 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void Job11_ComingFromStoreSkipsIntro()
+    public void ComingFromStoreSkipsIntro()
     {
         PlayerPrefs.SetInt("EnterFromStore", 1);
         Load("GamePlay");
@@ -89,7 +89,7 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void Job12_GameStartShowsLandingTextAndChosenPlayerAfterPointTwoSeconds()
+    public void GameStartShowsLandingTextAndChosenPlayerAfterPointTwoSeconds()
     {
         CarSelection.Counter = 1;
         Load("GamePlay");
@@ -106,7 +106,7 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void Job12_StoreEntryPutsPlayerAtStore()
+    public void StoreEntryPutsPlayerAtStore()
     {
         PlayerPrefs.SetInt("EnterFromStore", 1);
         Load("GamePlay");
@@ -116,7 +116,7 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void Job12_JetPackButtonOncePickedAndResetDialogOnceGameDone()
+    public void JetPackButtonOncePickedAndResetDialogOnceGameDone()
     {
         PlayerPrefs.SetInt("JetPackPick1", 1);
         PlayerPrefs.SetInt("GameCompleted", 1);
@@ -128,7 +128,7 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void Job12_PhoneRingsEveryThirtySecondsWhileNoMissionRuns()
+    public void PhoneRingsEveryThirtySecondsWhileNoMissionRuns()
     {
         Play.Start();
         Engine.Run(29.3f);
@@ -142,7 +142,7 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void Job13_InstructionOkHidesPanelStartsMusicAndShowsMissionTextFiveSeconds()
+    public void InstructionOkHidesPanelStartsMusicAndShowsMissionTextFiveSeconds()
     {
         Play.Start();
         Assert.False(On("LandingInstructionPanel"));
@@ -155,7 +155,7 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void Job14_AnsweredCallPlaysVoicesWithSubtitlesAndOfficersThenStartsLevel()
+    public void AnsweredCallPlaysVoicesWithSubtitlesAndOfficersThenStartsLevel()
     {
         PlayerPrefs.SetInt("CurrentLevel", 3);
         Play.Start();
@@ -180,7 +180,7 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void Rule_UnansweredCallDropsAfterEightSecondsAnsweredOneKeepsGoing()
+    public void UnansweredCallDropsAfterEightSecondsAnsweredOneKeepsGoing()
     {
         Play.Start();
         Play.UI.RequestForCall();
@@ -199,7 +199,7 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void Job15_FourthKillWinsFirstLevelWithRewardUnlockAndTrialGunRevoked()
+    public void FourthKillWinsFirstLevelWithRewardUnlockAndTrialGunRevoked()
     {
         PlayerPrefs.SetInt("CashReward", 100);
         PlayerPrefs.SetInt("CurentGun", 5);
@@ -223,7 +223,7 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void Rule_RobberyNeedsTwoKillsAfterBriefcaseAndLevelFourSixPoliceCars()
+    public void RobberyNeedsTwoKillsAfterBriefcaseAndLevelFourSixPoliceCars()
     {
         Play.Mission(1);
         Play.GM.PickBarefcase();
@@ -253,7 +253,7 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void Rule_JailBreakFourKillsAndJailDoorStepWinLevelNine()
+    public void JailBreakFourKillsAndJailDoorStepWinLevelNine()
     {
         Play.Mission(8);
         Play.GM.Level9JailBroke();
@@ -274,7 +274,7 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void Rule_LastLevelShowsResetDialogAndUnlockStopsAtTen()
+    public void LastLevelShowsResetDialogAndUnlockStopsAtTen()
     {
         PlayerPrefs.SetInt("LevelsDone", 10);
         Play.Mission(9);
@@ -291,7 +291,7 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void Job16_DamageFlashesAndLowersBarAndReviveRestoresFullHealth()
+    public void DamageFlashesAndLowersBarAndReviveRestoresFullHealth()
     {
         Play.Start();
         Engine.PressKey(KeyCode.D);
@@ -309,7 +309,7 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void Job16_DieShowsLoseScreenAndEndsGame()
+    public void DieShowsLoseScreenAndEndsGame()
     {
         Play.Start();
         var player = Play.Player;
@@ -328,7 +328,7 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void Job16_WaterDamageEndsGameAtZero()
+    public void WaterDamageEndsGameAtZero()
     {
         Play.Start();
         Play.GM.ReducePlayerHealthForWater(60, false);
@@ -342,7 +342,7 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void Rule_ButtonsUnderTheCanvasTakeNoClickDuringTheIntroAndPauseShowsAdOnAndroid()
+    public void ButtonsUnderTheCanvasTakeNoClickDuringTheIntroAndPauseShowsAdOnAndroid()
     {
         Application.platform = RuntimePlatform.Android;
         Load("GamePlay");
@@ -357,7 +357,7 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void Job17_PauseMutesAllButMusicAndStopsTimeResumeRestores()
+    public void PauseMutesAllButMusicAndStopsTimeResumeRestores()
     {
         Play.Start();
         Engine.Click(Find("BtnPause"));
@@ -371,7 +371,7 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void Job17_RestartRevokesTrialGunAndReloadsGamePlayAtNormalTime()
+    public void RestartRevokesTrialGunAndReloadsGamePlayAtNormalTime()
     {
         PlayerPrefs.SetInt("IsHaveTry", 1);
         PlayerPrefs.SetInt("TryCount", 1);
@@ -391,7 +391,7 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void Job17_MainMenuLoadsMenu()
+    public void MainMenuLoadsMenu()
     {
         Play.Start();
         Engine.Click(Find("BtnPause"));
@@ -408,7 +408,7 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void Job17_NextLevelAfterAWinPlaysTheNextChapter()
+    public void NextLevelAfterAWinPlaysTheNextChapter()
     {
         PlayerPrefs.SetInt("LevelsDone", 2);
         Play.Mission(2);
@@ -427,7 +427,7 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void Rule_KillCashIsSavedOnceAndAWinAddsOnlyTheReward()
+    public void KillCashIsSavedOnceAndAWinAddsOnlyTheReward()
     {
         PlayerPrefs.SetInt("CashReward", 1000);
         Play.Mission(0);
@@ -440,7 +440,7 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void Rule_TrialGunEndsWithTheLevelAndABoughtOneStays()
+    public void TrialGunEndsWithTheLevelAndABoughtOneStays()
     {
         PlayerPrefs.SetInt("CashReward", 2000);
         Load("GunSelection");
@@ -464,7 +464,7 @@ public class GamePlayTests : GameTest
     }
 
     [Fact]
-    public void Job17_AfterGameResetClearsProgressAndReloadsKeepOnlyCloses()
+    public void AfterGameResetClearsProgressAndReloadsKeepOnlyCloses()
     {
         PlayerPrefs.SetInt("GameCompleted", 1);
         PlayerPrefs.SetInt("LevelsDone", 10);

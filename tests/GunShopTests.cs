@@ -27,7 +27,7 @@ public class GunShopTests : GameTest
     }
 
     [Fact]
-    public void Job05_ShopStartShowsAdOwnedGunsRevokedTrialFreePistolAndTriesLeft()
+    public void ShopStartShowsAdOwnedGunsRevokedTrialFreePistolAndTriesLeft()
     {
         foreach (var k in new[] { "Gun3", "Gun4", "Gun5", "IsHaveTry", "TryCount" })
             PlayerPrefs.SetInt(k, 1);
@@ -42,7 +42,7 @@ public class GunShopTests : GameTest
     }
 
     [Fact]
-    public void Job06_PickGunShowsItAloneHighlightedWithPriceBuyTryAndLock()
+    public void PickGunShowsItAloneHighlightedWithPriceBuyTryAndLock()
     {
         Load("GunSelection");
         Pick("AR15");
@@ -53,7 +53,7 @@ public class GunShopTests : GameTest
     }
 
     [Fact]
-    public void Job07_BuyWithEnoughCashSpendsPriceAndOwnsGun()
+    public void BuyWithEnoughCashSpendsPriceAndOwnsGun()
     {
         PlayerPrefs.SetInt("CashReward", 2000);
         Load("GunSelection");
@@ -67,7 +67,7 @@ public class GunShopTests : GameTest
     }
 
     [Fact]
-    public void Job08_TryByAdSpendsDailyTryAndLendsGun()
+    public void TryByAdSpendsDailyTryAndLendsGun()
     {
         Load("GunSelection");
         Pick("Minigun");
@@ -81,7 +81,7 @@ public class GunShopTests : GameTest
     }
 
     [Fact]
-    public void Job09_DailyTriesResetOnFirstRunAndRefreshStartsCooldown()
+    public void DailyTriesResetOnFirstRunAndRefreshStartsCooldown()
     {
         Load("GunSelection");
         var rm = RefreshMgr.Instance;
@@ -94,7 +94,7 @@ public class GunShopTests : GameTest
     }
 
     [Fact]
-    public void Job10_NextShowsInterstitialOnAndroidAndLoadsGamePlay()
+    public void NextShowsInterstitialOnAndroidAndLoadsGamePlay()
     {
         Assert.True(GunShopAdShown(false));
         Assert.True(Shop.LoadingDailog.gameObject.activeSelf);
@@ -103,7 +103,7 @@ public class GunShopTests : GameTest
     }
 
     [Fact]
-    public void Job10_BackLoadsMainSelection()
+    public void BackLoadsMainSelection()
     {
         Load("GunSelection");
         Engine.Click(Find("BtnBack"));
@@ -113,13 +113,13 @@ public class GunShopTests : GameTest
     }
 
     [Fact]
-    public void Rule_NextShowsNoInterstitialOnceAdsAreRemoved()
+    public void NextShowsNoInterstitialOnceAdsAreRemoved()
     {
         Assert.False(GunShopAdShown(true));
     }
 
     [Fact]
-    public void Rule_EachGunShowsAndChargesFiveHundredTimesItsSlot()
+    public void EachGunShowsAndChargesFiveHundredTimesItsSlot()
     {
         Load("GunSelection");
         string[] guns = { "M16", "SMG", "AR15", "Minigun", "RPG" };
@@ -134,7 +134,7 @@ public class GunShopTests : GameTest
     }
 
     [Fact]
-    public void Rule_TooLittleCashShowsUnablePanelTwoSecondsAndOwnedGunBuysNothing()
+    public void TooLittleCashShowsUnablePanelTwoSecondsAndOwnedGunBuysNothing()
     {
         PlayerPrefs.SetInt("CashReward", 999);
         PlayerPrefs.SetInt("Gun2", 1);
@@ -154,7 +154,7 @@ public class GunShopTests : GameTest
     }
 
     [Fact]
-    public void Rule_NoTryWhileTrialRunsOrWithNoTriesLeft()
+    public void NoTryWhileTrialRunsOrWithNoTriesLeft()
     {
         Load("GunSelection");
         Pick("RPG");
@@ -170,7 +170,7 @@ public class GunShopTests : GameTest
     }
 
     [Fact]
-    public void Rule_TriesResetWhenResetDatePassesAndRefreshAtZeroChangesNothing()
+    public void TriesResetWhenResetDatePassesAndRefreshAtZeroChangesNothing()
     {
         PlayerPrefs.SetInt("isReset", 1);
         PlayerPrefs.SetString("resetTimes", DateTime.Now.AddDays(1).ToString());

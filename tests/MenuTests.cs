@@ -9,7 +9,7 @@ public class MenuTests : GameTest
     static LevelSelectionManager Levels => Find<LevelSelectionManager>("LevelSelection");
 
     [Fact]
-    public void Job01_MenuStartResetsTimeHidesRemoveAdsLogsAndKeepsScreenOn()
+    public void MenuStartResetsTimeHidesRemoveAdsLogsAndKeepsScreenOn()
     {
         PlayerPrefs.SetInt("real.gangster.crime_rds", 1);
         Time.timeScale = 0;
@@ -22,7 +22,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job02_PlayShowsLoadingBarAtLoadProgressThenLoadsMainSelection()
+    public void PlayShowsLoadingBarAtLoadProgressThenLoadsMainSelection()
     {
         Load("Menu");
         var mm = Menu;
@@ -36,7 +36,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job02_QuitEndsProgramWhileRemoveAdsMoreGamesRateUsOnlyClick()
+    public void QuitEndsProgramWhileRemoveAdsMoreGamesRateUsOnlyClick()
     {
         Load("Menu");
         foreach (var b in new[] { "BtnRemoveAds", "BtnMoreGames", "BtnRateUs" })
@@ -48,7 +48,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job03_LevelSelectionUnlocksButtonsUpToLevelsDone()
+    public void LevelSelectionUnlocksButtonsUpToLevelsDone()
     {
         PlayerPrefs.SetInt("LevelsDone", 2);
         Load("MainSelection");
@@ -61,7 +61,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Rule_FinishedGameOpensAllTenChaptersWithoutError()
+    public void FinishedGameOpensAllTenChaptersWithoutError()
     {
         PlayerPrefs.SetInt("LevelsDone", 10);
         Screen.sleepTimeout = 0;
@@ -71,7 +71,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job04_SelectChapterStoresLevelAndLoadsGamePlay()
+    public void SelectChapterStoresLevelAndLoadsGamePlay()
     {
         PlayerPrefs.SetInt("LevelsDone", 2);
         Load("MainSelection");
@@ -84,7 +84,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job04_GoBackReloadsMainSelection()
+    public void GoBackReloadsMainSelection()
     {
         Load("MainSelection");
         int loads = Scenes.Loads;

@@ -22,7 +22,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Job18_CivilianPunchedToDeathDropsCashAndPays()
+    public void CivilianPunchedToDeathDropsCashAndPays()
     {
         PlayerPrefs.SetInt("CashReward", 40);
         Play.Start();
@@ -37,7 +37,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Job19_PlayerEnteringHeliTriggerShowsButtonLeavingHidesIt()
+    public void PlayerEnteringHeliTriggerShowsButtonLeavingHidesIt()
     {
         Play.Start();
         Play.Player.transform.position = Play.At(-30, 0, 0);
@@ -49,7 +49,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Job19_BoardingFliesHeliWithGunsAndLandingReturnsPlayer()
+    public void BoardingFliesHeliWithGunsAndLandingReturnsPlayer()
     {
         Play.Start();
         var player = Play.Player;
@@ -78,7 +78,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Job19_HeldHeliFireButtonShootsBulletsThatFlyAndDie()
+    public void HeldHeliFireButtonShootsBulletsThatFlyAndDie()
     {
         Play.Start();
         Play.Player.transform.position = Play.At(-30, 0, 0);
@@ -99,7 +99,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Job20_JetPackPickStoresFlagAndHidesBothPickupsAndMarkers()
+    public void JetPackPickStoresFlagAndHidesBothPickupsAndMarkers()
     {
         Play.Start();
         Play.GM.jetPackPick();
@@ -111,7 +111,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Job20_FlyButtonLiftsPlayerUpButtonClimbsAndGroundLands()
+    public void FlyButtonLiftsPlayerUpButtonClimbsAndGroundLands()
     {
         PlayerPrefs.SetInt("JetPackPick1", 1);
         Play.Start();
@@ -137,7 +137,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Job20_FKeyTakesOffAndLandsAgain()
+    public void FKeyTakesOffAndLandsAgain()
     {
         Play.Start();
         var anim = Play.Player.GetComponent<Animator>();
@@ -153,7 +153,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Job21_KickHurtsRobotInReachRollJumpAndJumpLift()
+    public void KickHurtsRobotInReachRollJumpAndJumpLift()
     {
         Play.Start();
         var robot = Find<EnemyFireGroundedRobot>("Robot1");
@@ -173,7 +173,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Job21_ShootingModeOnShowsGunControlsAndOffRestoresMelee()
+    public void ShootingModeOnShowsGunControlsAndOffRestoresMelee()
     {
         Play.Start();
         Tap("ShowShootingMode");
@@ -188,7 +188,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Job21_HeldFireShootsRobotAheadTwiceToKill()
+    public void HeldFireShootsRobotAheadTwiceToKill()
     {
         Play.Start();
         var robot = Find<EnemyFireGroundedRobot>("Robot1");
@@ -203,7 +203,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Job21_RocketFiresMissileAndKillsWithOneHit()
+    public void RocketFiresMissileAndKillsWithOneHit()
     {
         Play.Start();
         DataHolderScript.Instance.weaonHolder.Add(5);
@@ -222,7 +222,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Job21_WaterMakesPlayerSwim()
+    public void WaterMakesPlayerSwim()
     {
         Play.Start();
         Play.Player.transform.position = Play.At(0, 0, -30);
@@ -234,7 +234,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Rule_SwitchWeaponWalksOwnedWeaponsAndWrapsToPistol()
+    public void SwitchWeaponWalksOwnedWeaponsAndWrapsToPistol()
     {
         Play.Start();
         DataHolderScript.Instance.weaonHolder.AddRange(new[] { 2, 5 });
@@ -247,7 +247,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Rule_HitscanActsByLayer()
+    public void HitscanActsByLayer()
     {
         Play.Start();
         var wall = new GameObject("Wall", typeof(BoxCollider));
@@ -280,7 +280,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Job22_ShopDoorsOpenAndCloseAndShopPointLoadsGunSelection()
+    public void ShopDoorsOpenAndCloseAndShopPointLoadsGunSelection()
     {
         Play.Start();
         var door = Find<Animator>("ShopDoor2");
@@ -299,7 +299,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Job23_SoldierShootsPlayerInRangeCyclesAnimationsAndDiesWithRagdollAndBlast()
+    public void SoldierShootsPlayerInRangeCyclesAnimationsAndDiesWithRagdollAndBlast()
     {
         Play.Start();
         var soldier = Find<EnemyFireGrounded1>("Soldier");
@@ -327,7 +327,7 @@ public class WorldTests : GameTest
             .Count(t => t.GetType().GetField("owner").GetValue(t) == owner && (string)t.GetType().GetField("name").GetValue(t) == method);
 
     [Fact]
-    public void Rule_SoldierRerollingADisabledActionSchedulesOnlyTheRolledOne()
+    public void SoldierRerollingADisabledActionSchedulesOnlyTheRolledOne()
     {
         Play.Start();
         var soldier = Find<EnemyFireGrounded1>("Soldier");
@@ -341,7 +341,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Job23_HitRobotShootsBackEverySecond()
+    public void HitRobotShootsBackEverySecond()
     {
         Play.Start();
         Shoot();
@@ -352,7 +352,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Job23_ArmedTrapGoesOffWhenPlayerComesInRange()
+    public void ArmedTrapGoesOffWhenPlayerComesInRange()
     {
         Play.Start();
         var body = Play.Player.GetComponent<Rigidbody>();
@@ -370,7 +370,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Job23_TrapHandlersBlastPlayerAndDetonateTnt()
+    public void TrapHandlersBlastPlayerAndDetonateTnt()
     {
         Play.Start();
         var trap = Find<ExplosiveTrap>("ExplosiveTrap");
@@ -385,7 +385,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Job23_HeliBulletsKillGangstersThatRespawnThirtySecondsAfterTheSecond()
+    public void HeliBulletsKillGangstersThatRespawnThirtySecondsAfterTheSecond()
     {
         Play.Start();
         Play.Player.transform.position = Play.At(-30, 0, 0);
@@ -415,7 +415,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Rule_BulletHittingTheGroundOnlyShowsItsEffect()
+    public void BulletHittingTheGroundOnlyShowsItsEffect()
     {
         Play.Start();
         var bullet = UnityEngine.Object.Instantiate(Play.Made("SoldierBullet"), Play.At(-25, 0.5f, 20), Quaternion.Euler(90, 0, 0));
@@ -426,7 +426,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Job24_VehiclePathNamesAndLinksNodesAndSharesFirstMode()
+    public void VehiclePathNamesAndLinksNodesAndSharesFirstMode()
     {
         SceneManager.LoadScene("GamePlay");
         Engine.Step();
@@ -447,7 +447,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Job24_ChangeMeshSetsTargetMeshAfterATenthOfASecond()
+    public void ChangeMeshSetsTargetMeshAfterATenthOfASecond()
     {
         Load("GamePlay");
         Find<IntroAnimation>("IntroAnimation").Skip();
@@ -459,7 +459,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Job24_GoldButtonPulsesFromOneToOnePointThreeAndBack()
+    public void GoldButtonPulsesFromOneToOnePointThreeAndBack()
     {
         Load("Menu");
         var t = Find("BtnRemoveAds").transform;
@@ -476,7 +476,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void Job24_MiniMapArrowTurnsWithPlayer()
+    public void MiniMapArrowTurnsWithPlayer()
     {
         Play.Start();
         Play.Player.transform.rotation = Quaternion.Euler(0, 90, 0);
